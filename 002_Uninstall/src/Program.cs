@@ -9,7 +9,7 @@ namespace Uninstall
         {
             string sfilepath = Environment.SystemDirectory;
 			// /x uninstalls by product code; /qr limits the installer to a reduced progress UI.
-			Process.Start(sfilepath + "\\msiexec.exe ", "/x {6853A11D-202A-4750-9085-4F54EA7B8354} /qr");//sfilepath 为 C:\WINDOWS\system32
+			Process.Start(System.IO.Path.Combine(sfilepath, "msiexec.exe"), "/x {6853A11D-202A-4750-9085-4F54EA7B8354} /qr");//sfilepath 为 C:\WINDOWS\system32
         }
     }
 }
