@@ -6,7 +6,7 @@ namespace EvroRel.Common
     /// Device, timing and protocol constants shared by the counter drivers. Timeouts and intervals
     /// are in milliseconds unless noted.
     /// </summary>
-    public class Consts
+    internal class Consts
     {
         // USB设备参数
         public const int PID = 0x5751;

@@ -11,7 +11,7 @@ namespace EvroRel.Common
     /// <summary>
     /// 数据缓冲区
     /// </summary>
-    public class DataBeans
+    namespace DataBeans
     {
         /// <summary>
         /// 数据帧

@@ -3,7 +3,7 @@ namespace EvroRel.Common
     using DataBeans;
     using LibUsbDotNet;
     using LibUsbDotNet.Main;
-    using myEnums;
+    using static myEnums;
     using System;
     using System.Collections.Generic;
     using System.Linq;
