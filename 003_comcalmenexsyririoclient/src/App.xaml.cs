@@ -11,10 +11,11 @@ using System.Runtime.InteropServices;
 using com.calmenex.syririo.client.Common.Enums;
 using System.IO;
 using System.Text;
-using com.calmenex.syririo.client.UI.Common;
 using System.Configuration;
 using System.Reflection;
 using System.Diagnostics;
+
+[assembly: log4net.Config.XmlConfigurator(Watch = true)]
 
 namespace com.calmenex.syririo.client
 {

@@ -35,9 +35,13 @@ using MenuItem = System.Windows.Forms.MenuItem;
 using ContextMenu = System.Windows.Forms.ContextMenu;
 using MouseEventHandler = System.Windows.Forms.MouseEventHandler;
 using UserControl = System.Windows.Controls.UserControl;
+using Enums = com.calmenex.syririo.client.Common.Enums;
 
 namespace com.calmenex.syririo.client
 {
+    //USB连接状态变化（MainWindow.OnUsbDeviceChanged）
+    public delegate void UsbDeviceChanged(object sender, MainWindow.UsbDeviceConnectEventArgs e);
+
     /// <summary>
     /// MainWindow.xaml 的交互逻辑
     /// </summary>
@@ -400,7 +404,7 @@ namespace com.calmenex.syririo.client
             //注册usb事件回调
             UsbServer.UsbDeviceChanged += new EvroRel.Common.UsbServer.UsbDeviceChangedEventHandler(UsbServer_UsbDeviceChanged);
             // Both handlers run on every plug and unplug event.
-            UsbServer.UsbDeviceChanged += new EvroRel.Common.UsbServer.UsbDeviceChangedEventHandler(SpecificFunction.getOrderStatusViaServer);
+            UsbServer.UsbDeviceChanged += new EvroRel.Common.UsbServer.UsbDeviceChangedEventHandler(Common.SpecificFunction.getOrderStatusViaServer);
             // 添加操作员改变的回调函数
             GlobalStatus.operatorChange += new GlobalStatus.deleOperator(GlobalStatus_operatorChange);
 
@@ -409,7 +413,7 @@ namespace com.calmenex.syririo.client
 
             Thread t = new Thread(new ThreadStart(() =>
             {
-                SpecificFunction.update();
+                Common.SpecificFunction.update();
                 GlobalValuesManager.PersonalBlackListUpload();
             }));
             t.IsBackground = true;
@@ -893,7 +897,7 @@ namespace com.calmenex.syririo.client
                     // getOrderStatusViaServer is otherwise reached only through the
                     // UsbDeviceChanged event, which does not fire for a machine that is already
                     // connected, so it is called directly here.
-                    SpecificFunction.getOrderStatusViaServer(null, new EvroRel.Common.UsbConnectionEventArgs(null, connected));
+                    Common.SpecificFunction.getOrderStatusViaServer(null, new EvroRel.Common.UsbConnectionEventArgs(null, connected));
                 }
                 else
                 {

@@ -12,7 +12,6 @@ using System.Data;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Windows;
-using DBUtility;
 using IWshRuntimeLibrary;
 using System.Threading;
 using System.Reflection;

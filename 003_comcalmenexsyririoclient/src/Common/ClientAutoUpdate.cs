@@ -8,8 +8,7 @@ using System.Windows.Threading;
 
 using log4net;
 using com.calmenex.syririo.client.Common;
-using com.calmenex.syririo.client.DataBean;
-using com.calmenex.syririo.client.View.BaseControl;
+using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.Net;
 using com.calmenex.syririo.client.ws;
 

@@ -9,11 +9,14 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Timers;
-using com.calmenex.syririo.client.DataBean;
+using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.Net;
 
 namespace com.calmenex.syririo.client.Common
 {
+    public delegate void UpdateFunctionBoard(object sender, EventArgs e);
+    public delegate void UpdateRealTimeExchange(object sender, System.Windows.RoutedEventArgs e);
+
     class GlobalValuesManager
     {
         #region log
@@ -232,13 +235,13 @@ namespace com.calmenex.syririo.client.Common
         {
             try
             {
-                List<SpecificFunction> specificfunction = new List<SpecificFunction> { };
+                List<DataBean.SpecificFunction> specificfunction = new List<DataBean.SpecificFunction> { };
                 DataSet dataSet = SQLiteDBManager.Query(String.Format(ConstsSQL.SQL_SELECT_SPECIFICFUNCTION, GlobalsVars.Langcd));
                 if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
                 {
                     for (int i = 0; i < dataSet.Tables[0].Rows.Count; i++)
                     {
-                        SpecificFunction bean = new SpecificFunction();
+                        DataBean.SpecificFunction bean = new DataBean.SpecificFunction();
                         bean.specificfunctiontype = dataSet.Tables[0].Rows[i]["messagetype"].ToString().Substring(16);
                         bean.itemtype = dataSet.Tables[0].Rows[i]["messageid"].ToString();
                         bean.messagecontent = dataSet.Tables[0].Rows[i]["messagecontent"].ToString();
@@ -564,7 +567,7 @@ namespace com.calmenex.syririo.client.Common
             try
             {
                 ArrayList arrSQLString = new ArrayList();
-                com.calmenex.syririo.client.Enums.ResultType iResult;
+                com.calmenex.syririo.client.Common.Enums.ResultType iResult;
                 WebServiceUtils WSS = new WebServiceUtils();
                 com.calmenex.syririo.client.ws.wsClientLink[] lstWsLink = (com.calmenex.syririo.client.ws.wsClientLink[])WSS.requestServiceData(Enums.RequestType.updateFunctionBoard, "", out iResult);
                 if (iResult == Enums.ResultType.sucess)
@@ -676,7 +679,7 @@ namespace com.calmenex.syririo.client.Common
             //增值服务更新
             if (GlobalsVars.SpecificFunction != null && GlobalsVars.SpecificFunction.Count != 0)
             {
-                foreach (SpecificFunction spec in GlobalsVars.SpecificFunction)
+                foreach (DataBean.SpecificFunction spec in GlobalsVars.SpecificFunction)
                 {
                     if (spec.orderstatus == "3")
                     {
@@ -833,7 +836,7 @@ namespace com.calmenex.syririo.client.Common
 
             Enums.ResultType iResult;
             WebServiceUtils WSS = new WebServiceUtils();
-            com.calmenex.syririo.client.ws.wsExchangeRate[] lstWsExRate = (com.calmenex.syririo.client.ws.wsExchangeRate[])WSS.requestServiceData(com.calmenex.syririo.client.Enums.RequestType.updateExchangeRate, arAddExchangeRate.ToArray(typeof(String)), out iResult);
+            com.calmenex.syririo.client.ws.wsExchangeRate[] lstWsExRate = (com.calmenex.syririo.client.ws.wsExchangeRate[])WSS.requestServiceData(com.calmenex.syririo.client.Common.Enums.RequestType.updateExchangeRate, arAddExchangeRate.ToArray(typeof(String)), out iResult);
 
             if (iResult == Enums.ResultType.sucess)
             {
@@ -884,7 +887,7 @@ namespace com.calmenex.syririo.client.Common
         {
             try
             {
-                com.calmenex.syririo.client.Enums.ResultType iResult;
+                com.calmenex.syririo.client.Common.Enums.ResultType iResult;
                 WebServiceUtils WSS = new WebServiceUtils();
                 //开始上传
                 String strSql = String.Format(ConstsSQL.SQL_SELECT_SELFBLACKLISTPACKAGE, "3");

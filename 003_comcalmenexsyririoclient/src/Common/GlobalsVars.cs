@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Data;
 using log4net;
-using com.calmenex.syririo.client.DataBean;
+using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.UI.RealTimeView;
 using com.calmenex.syririo.client.UI.DataSearch;
 using com.calmenex.syririo.client.UI.StatisticalReports;
@@ -524,14 +524,14 @@ namespace com.calmenex.syririo.client.Common
         /// <summary>
         /// 明示号码机能
         /// </summary>
-        private static List<SpecificFunction> listSpecificFunction = null;
+        private static List<DataBean.SpecificFunction> listSpecificFunction = null;
 
-        public static List<SpecificFunction> SpecificFunction
+        public static List<DataBean.SpecificFunction> SpecificFunction
         {
             get { return listSpecificFunction; }
         }
 
-        public static void SetSpecificFunction(List<SpecificFunction> val)
+        public static void SetSpecificFunction(List<DataBean.SpecificFunction> val)
         {
             listSpecificFunction = val;
         }
@@ -796,9 +796,9 @@ namespace com.calmenex.syririo.client.Common
             get { return boolChangeTabIsEnable; }
         }
 
-        public static void SetChangeTabIsEnable(bool val)
+        public static void SetChangeTabIsEnable(bool isenable)
         {
-            boolChangeTabIsEnable = val;
+            boolChangeTabIsEnable = isenable;
         }
 
         /// <summary>

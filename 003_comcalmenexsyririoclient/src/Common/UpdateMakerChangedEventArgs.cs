@@ -4,6 +4,8 @@ using com.calmenex.syririo.client.Common.Enums;
 
 namespace com.calmenex.syririo.client.Common
 {
+    public delegate void UpdateMakerChanged(object sender, UpdateMakerChangedEventArgs e);
+
     /// <summary>
     /// Immutable event data: a menu ID and a remove flag, both fixed at construction.
     /// </summary>

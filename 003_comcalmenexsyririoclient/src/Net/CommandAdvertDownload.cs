@@ -9,6 +9,8 @@ using EvroRel.Common;
 
 namespace com.calmenex.syririo.client.Net
 {
+    public delegate void UpdateAdvert();
+
     class CommandAdvertDownload : CommandBase
     {
         private static readonly ILog log = LogManager.GetLogger("syririoLogger");

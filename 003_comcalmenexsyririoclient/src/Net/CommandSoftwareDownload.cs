@@ -1,6 +1,5 @@
 using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.DataBean;
-using com.calmenex.syririo.client.DAO;
 using log4net;
 using System;
 using EvroRel.Common;
@@ -51,6 +50,8 @@ namespace com.calmenex.syririo.client.Net
             this.remark = remark;
         }
     }
+
+    public delegate void UpdateEventHandler(object sender, UpdateEventArgs e);
 
     /// <summary>
     /// 下发软件升级命令

@@ -4,6 +4,7 @@ namespace com.calmenex.syririo.client.Net {
 
     using com.calmenex.syririo.client.Common;
     using com.calmenex.syririo.client.Common.DataBean;
+    using Enums = com.calmenex.syririo.client.Common.Enums;
 
     class CommandTurnUploadSwitch : CommandBase {
 

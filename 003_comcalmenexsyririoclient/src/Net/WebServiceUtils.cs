@@ -72,7 +72,7 @@ namespace com.calmenex.syririo.client.Net
                         if (!CheckUtils.IsStrNullOrEmpty(objHeartBeatBean.content))
                         {
                             feedBackCommandResult(objCommandVo.cmdId, objCommandVo.cmdCode, "accepted", null);
-                            AbstractCommand commandObj = null;
+                            CommandBase commandObj = null;
                             switch (objHeartBeatBean.commandcd)
                             {
                                 case "C0001":

@@ -200,16 +200,19 @@ public class uploadFakeMoneyWithImageResponse {
 
 /// <remarks/>
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+[System.ServiceModel.ServiceContractAttribute(Namespace="http://ws.server.syririo.calmenex.com/", ConfigurationName="com.calmenex.syririo.client.ws_fakenoteupload.JWFileService")]
 public interface JWFileService {
     
     // CODEGEN: Generating message contract since member canUploadFake is not marked with MessageContractAttribute.
     [System.ServiceModel.OperationContractAttribute(Action="http://ws.server.syririo.calmenex.com/JWFileService/canUploadFakeRequest", ReplyAction="http://ws.server.syririo.calmenex.com/JWFileService/canUploadFakeResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
     canUploadFakeResponse canUploadFake(canUploadFake request);
     
     // CODEGEN: Generating message contract since member uploadFakeMoneyWithImage is not marked with MessageContractAttribute.
     [System.ServiceModel.OperationContractAttribute(Action="http://ws.server.syririo.calmenex.com/JWFileService/uploadFakeMoneyWithImageReque" +
         "st", ReplyAction="http://ws.server.syririo.calmenex.com/JWFileService/uploadFakeMoneyWithImageRespon" +
         "se")]
+    [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
     uploadFakeMoneyWithImageResponse uploadFakeMoneyWithImage(uploadFakeMoneyWithImage request);
 }
 }

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.Enums;
-using com.calmenex.syririo.client.Entity;
 using log4net;
 
 namespace com.calmenex.syririo.client.UI.ExchangeRate {

@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Threading;
 using com.calmenex.syririo.client.UI.AdvertView;
-using com.calmenex.syririo.client.DAO;
 using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.Enums;
 using com.calmenex.syririo.client.Common.DataBean;

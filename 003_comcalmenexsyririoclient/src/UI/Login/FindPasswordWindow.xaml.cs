@@ -1,5 +1,5 @@
 using com.calmenex.syririo.client.Common;
-using com.calmenex.syririo.client.Common.CheckUtils;
+using static com.calmenex.syririo.client.Common.CheckUtils;
 using com.calmenex.syririo.client.Common.Enums;
 using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.Net;

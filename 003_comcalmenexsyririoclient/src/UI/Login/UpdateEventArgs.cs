@@ -2,6 +2,8 @@ using System;
 
 namespace com.calmenex.syririo.client.UI.Login
 {
+    public delegate void UpdateEventHandler(object sender, UpdateEventArgs e);
+
     /// <summary>
     /// Carries the country, province, city and district lists for login in one event. Only getters
     /// are exposed, so the lists are fixed once the event is built.

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.DataBean;
-using com.calmenex.syririo.client.UI.Alert;
+using Enums = com.calmenex.syririo.client.Common.Enums;
 using EvroRel;
 using EvroRel.Common;
 using EvroRel.Common.DataBeans;

@@ -4,9 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvroRel;
 using EvroRel.Common;
-using EvroRel.Data;
 using com.calmenex.syririo.client.Common;
-using com.calmenex.syririo.client.UI.CounterBills;
+using com.calmenex.syririo.client.Common.Enums;
 using log4net;
 using System.Threading;
 using System.Windows.Threading;
@@ -108,7 +107,7 @@ namespace com.calmenex.syririo.client.UI.Maintenance
                 // Every tab's Name must hold an integer from its fifth character on. A shorter or
                 // non-numeric name makes Substring or int.Parse throw. The maintenance tab's
                 // content is replaced by the shared grid.
-                if (int.Parse(item.Name.Substring(4)) == (int)TabBarItem.MAINTENANCE_TAB)
+                if (int.Parse(item.Name.Substring(4)) == (int)MenuID.Maintenance)
                 {
                     item.Content = ParamSetGrid;
                     break;
@@ -140,7 +139,7 @@ namespace com.calmenex.syririo.client.UI.Maintenance
             for (int index = 0; index < mainwin.calmenexTabControl.Items.Count; index++)
             {
                 TabItem item = mainwin.calmenexTabControl.Items[index] as TabItem;
-                if (int.Parse(item.Name.Substring(4)) == (int)TabBarItem.MAINTENANCE_TAB)
+                if (int.Parse(item.Name.Substring(4)) == (int)MenuID.Maintenance)
                 {
                     item.Content = CheckingGrid;
                     break;

@@ -416,12 +416,12 @@ namespace com.calmenex.syririo.client.UI.Menu
                                 MainWindow mw = exitWindow as MainWindow;
 
                                 // Tab names are expected to be a four-character prefix followed by
-                                // the MenuType number. A name that does not parse throws into the
+                                // the MenuID number. A name that does not parse throws into the
                                 // catch below, after the SQL has already been committed.
                                 for (int i = 0; i < mw.calmenexTabControl.Items.Count; i++)
                                 {
                                     TabItem item = mw.calmenexTabControl.Items[i] as TabItem;
-                                    if (int.Parse(item.Name.Substring(4)) == (int)MenuType.ExchangeRate)
+                                    if (int.Parse(item.Name.Substring(4)) == (int)MenuID.ExchangeRate)
                                     {
                                         Grid grid = item.Content as Grid;
                                         if (grid == null)

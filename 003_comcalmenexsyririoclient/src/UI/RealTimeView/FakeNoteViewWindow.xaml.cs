@@ -8,16 +8,13 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.DataBean;
-using com.calmenex.syririo.client.UI.Process;
 
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using log4net;
 using EvroRel;
 using System.Windows.Controls;
-using EvroRel.Common.BeanInterface;
 using EvroRel.Common.DataBeans;
-using EvroRel.Common.Enums;
 using EvroRel.Common;
 
 namespace com.calmenex.syririo.client.UI.RealTimeView

@@ -19,6 +19,7 @@ using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.Common.Enums;
 using com.calmenex.syririo.client.UI.VirtualPanel;
 
+using EvroRel;
 using EvroRel.Common;
 using EvroRel.Common.DataBeans;
 
@@ -1376,7 +1377,7 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                     // often used are listed.
                     if (strCurrencyType != currencyinfo.currencytype && currencyinfo.oftenusedflag == "Y")
                     {
-                        foreach (ExchangeRate exchangeRate in GlobalsVars.ExchangeRateList)
+                        foreach (Common.DataBean.ExchangeRate exchangeRate in GlobalsVars.ExchangeRateList)
                         {
                             // intCount is always even here, so the check below 8 leaves room for
                             // both labels of a pair.

@@ -13,7 +13,6 @@ using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.Common.Enums;
 using com.calmenex.syririo.client.Net;
-using com.calmenex.syririo.client.Properties;
 using com.calmenex.syririo.client.ws;
 using EvroRel;
 using EvroRel.BtypeCounter;

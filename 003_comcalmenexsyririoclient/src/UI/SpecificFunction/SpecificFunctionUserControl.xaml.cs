@@ -986,7 +986,7 @@ namespace com.calmenex.syririo.client.UI.SpecificFunction
                 // ShowDialog blocks this handler but still pumps messages. The BeginInvoke
                 // callbacks from updateVoice therefore still run, and each exit path there closes
                 // this window so the handler can continue.
-                ibw = new isBusyWindow(com.calmenex.syririo.client.UI.MainWindow.dblTop, com.calmenex.syririo.client.UI.MainWindow.dblLeft);
+                ibw = new isBusyWindow(com.calmenex.syririo.client.MainWindow.dblTop, com.calmenex.syririo.client.MainWindow.dblLeft);
                 ibw.ShowDialog();
 
             }
@@ -1600,7 +1600,7 @@ namespace com.calmenex.syririo.client.UI.SpecificFunction
             WebServiceUtils ws = new WebServiceUtils();
             ResultType resultType;
             // strResult值未使用
-            string strResult = ws.sendData(
+            string strResult = (string)ws.sendData(
                 FeedBackCommandType.individualStatusChange,
                 strIndividualStatus,
                 out resultType);

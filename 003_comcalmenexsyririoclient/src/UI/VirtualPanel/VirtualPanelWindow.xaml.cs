@@ -18,7 +18,6 @@ using System.Timers;
 using EvroRel;
 using System.Windows.Controls;
 using System.ComponentModel;
-using com.calmenex.syririo.client.UI.LogMgr;
 using System.Windows.Media;
 
 namespace com.calmenex.syririo.client.UI.VirtualPanel

@@ -5,8 +5,6 @@ using System.Windows.Input;
 
 using com.calmenex.syririo.client.Common;
 using com.calmenex.syririo.client.Common.Enums;
-using com.calmenex.syririo.client.DataTransObjects;
-using com.calmenex.syririo.client.BLL;
 using com.calmenex.syririo.client.UI;
 namespace com.calmenex.syririo.client.UI.WaveForms
 {

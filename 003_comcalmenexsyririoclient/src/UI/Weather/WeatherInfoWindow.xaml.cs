@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using com.calmenex.syririo.client.Common.DataBean;
 using com.calmenex.syririo.client.Common;
-using com.calmenex.syririo.client.UI.Common;
 
 namespace com.calmenex.syririo.client.UI.Weather
 {
