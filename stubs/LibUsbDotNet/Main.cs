@@ -64,11 +64,6 @@ namespace LibUsbDotNet.Main
 
         public abstract string SymbolicName { get; }
 
-        /// <summary>
-        /// Whether the device is plugged in now; AllDevices lists only those.
-        /// </summary>
-        public abstract bool IsPlugged { get; }
-
         public abstract bool Open(out UsbDevice usbDevice);
     }
 

@@ -53,7 +53,7 @@ namespace LibUsbDotNet.Simulation
             get { return Path; }
         }
 
-        public override bool IsPlugged
+        public bool IsPlugged
         {
             get { return plugged; }
         }
@@ -78,10 +78,19 @@ namespace LibUsbDotNet.Simulation
         /// </summary>
         public int ChunkSize { get; set; }
 
+        private readonly Dictionary<int, byte[]> replyPrefix = new Dictionary<int, byte[]>();
+
         /// <summary>
-        /// Raw bytes sent just before the next reply, as line noise would put them there.
+        /// Raw bytes sent just before the next reply with this command code, as line noise would
+        /// put them there.
         /// </summary>
-        public byte[] ReplyPrefix { get; set; }
+        public void PrefixNextReply(int cmd, byte[] raw)
+        {
+            lock (outLock)
+            {
+                replyPrefix[cmd] = raw;
+            }
+        }
 
         /// <summary>
         /// A muted command is taken and never answered, as by a counter whose firmware hangs.
@@ -197,10 +206,11 @@ namespace LibUsbDotNet.Simulation
 
             lock (outLock)
             {
-                if (ReplyPrefix != null)
+                byte[] prefix;
+                if (replyPrefix.TryGetValue(cmd, out prefix))
                 {
-                    outQueue.Enqueue(ReplyPrefix);
-                    ReplyPrefix = null;
+                    outQueue.Enqueue(prefix);
+                    replyPrefix.Remove(cmd);
                 }
                 for (int p = 0; p < len; p += ChunkSize)
                 {

@@ -1,8 +1,9 @@
 // Stand-in for the LibUsbDotNet library (USB access through libusb/WinUSB), which is not served here.
-// It holds only the members EvroRel calls; the devices it lists are the simulated ones in this folder.
+// It holds only the members EvroRel calls; the one device it lists is the simulated counter of this folder.
 using System;
 using System.Collections.Generic;
 using LibUsbDotNet.Main;
+using LibUsbDotNet.Simulation;
 
 namespace LibUsbDotNet
 {
@@ -11,33 +12,19 @@ namespace LibUsbDotNet
     /// </summary>
     public abstract class UsbDevice
     {
-        private static readonly List<UsbRegistry> registered = new List<UsbRegistry>();
-
         /// <summary>
-        /// The devices plugged in now.
+        /// The devices plugged in now: the simulated counter, unless it was unplugged.
         /// </summary>
         public static UsbRegDeviceList AllDevices
         {
             get
             {
-                lock (registered)
+                List<UsbRegistry> devices = new List<UsbRegistry>();
+                if (SimulatedCounter.Device.IsPlugged)
                 {
-                    return new UsbRegDeviceList(registered.FindAll(r => r.IsPlugged));
+                    devices.Add(SimulatedCounter.Device);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Makes a device known to AllDevices.
-        /// </summary>
-        public static void Register(UsbRegistry device)
-        {
-            lock (registered)
-            {
-                if (!registered.Contains(device))
-                {
-                    registered.Add(device);
-                }
+                return new UsbRegDeviceList(devices);
             }
         }
 

@@ -62,8 +62,7 @@ namespace EvroRel.Common
                 if (regDevice.Pid == pid && regDevice.Vid == vid)
                 {
                     // The key is the last backslash-separated segment of the symbolic name;
-                    // closeDevice is later called with the full name from the removal event, so
-                    // both must resolve to the same key for removal to work.
+                    // the removal event's full name is cut the same way to find it again.
                     string[] spstr = regDevice.SymbolicName.Split('\\');
                     string key = spstr[spstr.Length - 1];
                     lock (serverDicLock)
@@ -296,7 +295,8 @@ namespace EvroRel.Common
                         // a counter of the other kind.
                         if (GlobalStatus.CounterType == "A")
                         {
-                            closeDevice(e.Device.SymbolicName.FullName);
+                            string[] spstr = e.Device.SymbolicName.FullName.Split('\\');
+                            closeDevice(spstr[spstr.Length - 1]);
                         }
                     }
                     else if (e.Device.IdProduct == 259 && e.Device.IdVendor == 3690)

@@ -164,7 +164,7 @@ namespace EvroRel.Common
                     case FrameCheckState.CmdOne:
                         this.frameState = FrameCheckState.CmdTwo;
                         this.bgetCmd[1] = this.frameBuffer[this.CurrentIndex];
-                        this.getCmd = BitConverter.ToInt16(this.bgetCmd, 0);
+                        this.getCmd = BitConverter.ToUInt16(this.bgetCmd, 0);
                         this.CurrentIndex += 1;
                         break;
 

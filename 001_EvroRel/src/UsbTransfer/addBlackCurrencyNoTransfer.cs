@@ -1,66 +1,42 @@
 using System;
-using System.Text;
+using EvroRel.Common.DataBeans;
 
 namespace EvroRel.UsbTransfer
 {
-    public class addBlackCurrencyNoTransfer : BillCounterTransferBase
+    public class addBlackCurrencyNoTransfer : statusTransfer
     {
-        private const int timeOut = 800;
-
         public addBlackCurrencyNoTransfer(EvroRel.Common.wrBillCounter bc)
-            : base(bc)
+            : this(bc, (int)Commands.CMD_ADD_BLACKNO)
         {
-            myBillCounter.registCmd((int)Commands.CMD_ADD_BLACKNO, this);
         }
 
-        public override void Dispose()
+        protected addBlackCurrencyNoTransfer(EvroRel.Common.wrBillCounter bc, int cmd)
+            : base(bc, cmd, 800, true)
         {
-            myBillCounter.unRegistCmd((int)Commands.CMD_ADD_BLACKNO);
         }
 
         /// <summary>
-        /// 添加黑名单货币编号: no goes as 13 ASCII bytes padded with 0x20. On a refusal err is the reason the
-        /// device gives at reply offset 8 (0 bad format, 1 list full); -1 means no answer.
+        /// 添加黑名单货币编号. On a refusal err is the reason the device gives at reply offset 8
+        /// (0 bad format, 1 list full); a number longer than 13 bytes is a bad format without
+        /// asking; -1 means no answer.
         /// </summary>
         public bool transfer(string no, out int err)
         {
             err = -1;
-            byte[] hno = Encoding.ASCII.GetBytes(no);
-            if (hno.Length > 13)
+            byte[] data = noPayload(no);
+            if (data == null)
             {
                 err = 0;
                 return false;
             }
-            byte[] data = new byte[13];
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = 0x20;
-            }
-            Array.Copy(hno, 0, data, 0, hno.Length);
-
-            byte[] cmdt = generateCmd(23, (int)Commands.CMD_ADD_BLACKNO, data);
-            if (myBillCounter.isBusy)
+            Frame result = request(23, data);
+            if (result == null)
             {
                 return false;
             }
-
-            lock (myBillCounter.TransferLock)
+            if (BitConverter.ToUInt16(result.data, 6) != 0)
             {
-                if (!myBillCounter.writeCmd(cmdt))
-                {
-                    return false;
-                }
-
-                if (!wait(timeOut))
-                {
-                    return false;
-                }
-            }
-
-            byte[] result = this.getResult.data;
-            if (BitConverter.ToUInt16(result, 6) != 0)
-            {
-                err = BitConverter.ToUInt16(result, 8);
+                err = BitConverter.ToUInt16(result.data, 8);
                 return false;
             }
             return true;

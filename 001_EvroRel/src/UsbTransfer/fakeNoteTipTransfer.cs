@@ -1,47 +1,13 @@
-using System;
-
 namespace EvroRel.UsbTransfer
 {
-    public class fakeNoteTipTransfer : BillCounterTransferBase
+    /// <summary>
+    /// 假币报警
+    /// </summary>
+    public class fakeNoteTipTransfer : statusTransfer
     {
-        private const int timeOut = 300;
-
         public fakeNoteTipTransfer(EvroRel.Common.wrBillCounter bc)
-            : base(bc)
+            : base(bc, (int)Commands.CMD_FAKENOTE_TIP, 300, false)
         {
-            myBillCounter.registCmd((int)Commands.CMD_FAKENOTE_TIP, this);
-        }
-
-        public override void Dispose()
-        {
-            myBillCounter.unRegistCmd((int)Commands.CMD_FAKENOTE_TIP);
-        }
-
-        /// <summary>
-        /// 假币报警
-        /// </summary>
-        /// <returns></returns>
-        public bool transfer()
-        {
-            byte[] cmdt = generateCmd(12, (int)Commands.CMD_FAKENOTE_TIP, null);
-
-            lock (myBillCounter.TransferLock)
-            {
-                if (!myBillCounter.writeCmd(cmdt))
-                {
-                    return false;
-                }
-
-                if (!wait(timeOut))
-                {
-                    return false;
-                }
-            }
-
-            byte[] resultByte = new byte[2];
-            // The status word at offset 6 must be 0 for success.
-            Array.Copy(this.getResult.data, 6, resultByte, 0, 2);
-            return BitConverter.ToUInt16(resultByte, 0) == 0;
         }
     }
 }

@@ -3,19 +3,11 @@ using EvroRel.Common;
 
 namespace EvroRel.UsbTransfer
 {
-    public class languageChangeTransfer : BillCounterTransferBase
+    public class languageChangeTransfer : statusTransfer
     {
-        private const int timeOut = 300;
-
         public languageChangeTransfer(wrBillCounter bc)
-            : base(bc)
+            : base(bc, (int)Commands.CMD_CHANGE_LANGUAGE, 300, false)
         {
-            myBillCounter.registCmd((int)Commands.CMD_CHANGE_LANGUAGE, this);
-        }
-
-        public override void Dispose()
-        {
-            myBillCounter.unRegistCmd((int)Commands.CMD_CHANGE_LANGUAGE);
         }
 
         /// <summary>
@@ -24,21 +16,7 @@ namespace EvroRel.UsbTransfer
         /// </summary>
         public bool transfer(int nType)
         {
-            byte[] cmd = generateCmd(12, (int)Commands.CMD_CHANGE_LANGUAGE, BitConverter.GetBytes((ushort)nType));
-            lock (myBillCounter.TransferLock)
-            {
-                if (!myBillCounter.writeCmd(cmd))
-                {
-                    return false;
-                }
-                if (!wait(timeOut))
-                {
-                    return false;
-                }
-            }
-            byte[] t = new byte[2];
-            Array.Copy(getResult.data, 6, t, 0, 2);
-            if (BitConverter.ToUInt16(t, 0) != 0)
+            if (!send(12, BitConverter.GetBytes((ushort)nType)))
             {
                 return false;
             }

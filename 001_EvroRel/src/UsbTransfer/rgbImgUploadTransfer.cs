@@ -229,10 +229,10 @@ namespace EvroRel.UsbTransfer
                 {
                     case HR: //HL
                         {
-                            // Reverse read: at i = 0 it takes r[16 + height]. Each sample is
+                            // Reverse read: at i = 0 it takes r[16 + height - 1]. Each sample is
                             // scaled by 2.5 and capped at 255, so 100 becomes 250 and 102 becomes
                             // 255.
-                            int tmp = r[16 + height - i];
+                            int tmp = r[16 + height - 1 - i];
                             double tmpR;
                             tmpR = tmp * 2.5 > 255 ? 255 : tmp * 2.5;
                             color = Color.FromArgb((Int32)tmpR, color.G, color.B);
@@ -250,7 +250,7 @@ namespace EvroRel.UsbTransfer
                         }
                     case HG:
                         {
-                            int tmp = r[16 + height - i];
+                            int tmp = r[16 + height - 1 - i];
                             double tmpG;
                             tmpG = tmp * 2.5 > 255 ? 255 : tmp * 2.5;
                             color = Color.FromArgb(color.R, (Int32)tmpG, color.B);
@@ -266,7 +266,7 @@ namespace EvroRel.UsbTransfer
                         }
                     case HB:
                         {
-                            int tmp = r[16 + height - i];
+                            int tmp = r[16 + height - 1 - i];
                             double tmpB;
                             tmpB = tmp * 2.5 > 255 ? 255 : tmp * 2.5;
                             color = Color.FromArgb(color.R, color.G, (Int32)tmpB);
@@ -316,7 +316,7 @@ namespace EvroRel.UsbTransfer
                         // the channels the same way.
                         case 0x0109:
                             {
-                                int tmp = r[16 + height - i];
+                                int tmp = r[16 + height - 1 - i];
                                 double tmpR;
                                 tmpR = tmp * 2.5 > 255 ? 255 : tmp * 2.5;
                                 color = Color.FromArgb((Int32)tmpR, color.G, color.B);
@@ -332,7 +332,7 @@ namespace EvroRel.UsbTransfer
                             }
                         case 0x010A:
                             {
-                                int tmp = r[16 + height - i];
+                                int tmp = r[16 + height - 1 - i];
                                 double tmpG;
                                 tmpG = tmp * 2.5 > 255 ? 255 : tmp * 2.5;
                                 color = Color.FromArgb(color.R, (Int32)tmpG, color.B);
@@ -348,7 +348,7 @@ namespace EvroRel.UsbTransfer
                             }
                         case 0x010B:
                             {
-                                int tmp = r[16 + height - i];
+                                int tmp = r[16 + height - 1 - i];
                                 double tmpB;
                                 tmpB = tmp * 2.5 > 255 ? 255 : tmp * 2.5;
                                 color = Color.FromArgb(color.R, color.G, (Int32)tmpB);

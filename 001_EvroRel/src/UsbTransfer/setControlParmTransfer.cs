@@ -2,19 +2,11 @@ using System;
 
 namespace EvroRel.UsbTransfer
 {
-    public class setControlParmTransfer : BillCounterTransferBase
+    public class setControlParmTransfer : statusTransfer
     {
-        private const int timeOut = 800;
-
         public setControlParmTransfer(EvroRel.Common.wrBillCounter bc)
-            : base(bc)
+            : base(bc, (int)Commands.CMD_SET_CONTROLPARM, 800, true)
         {
-            myBillCounter.registCmd((int)Commands.CMD_SET_CONTROLPARM, this);
-        }
-
-        public override void Dispose()
-        {
-            myBillCounter.unRegistCmd((int)Commands.CMD_SET_CONTROLPARM);
         }
 
         /// <summary>
@@ -30,27 +22,7 @@ namespace EvroRel.UsbTransfer
             byte[] data = new byte[14];
             Array.Copy(BitConverter.GetBytes((ushort)type), 0, data, 0, 2);
             Array.Copy(parm, 0, data, 2, parm.Length);
-
-            byte[] cmdt = generateCmd(24, (int)Commands.CMD_SET_CONTROLPARM, data);
-            if (myBillCounter.isBusy)
-            {
-                return false;
-            }
-
-            lock (myBillCounter.TransferLock)
-            {
-                if (!myBillCounter.writeCmd(cmdt))
-                {
-                    return false;
-                }
-
-                if (!wait(timeOut))
-                {
-                    return false;
-                }
-            }
-
-            return BitConverter.ToUInt16(this.getResult.data, 6) == 0;
+            return send(24, data);
         }
     }
 }
