@@ -238,7 +238,7 @@ namespace com.calmenex.syririo.client
                 for (int i = 0; i < calmenexTabControl.Items.Count; i++)
                 {
                     TabItem item = calmenexTabControl.Items[i] as TabItem;
-                    if (Int32.Parse(item.Name.Substring(4)) == (int)Enums.MenuID.RealTimeView)
+                    if (item.Name == "tab_" + (int)Enums.MenuID.RealTimeView)
                     {
                         grid = item.Content as Grid;
                         break;
@@ -1267,7 +1267,7 @@ namespace com.calmenex.syririo.client
         //关闭按钮
         private void closeButton_Click(object sender, RoutedEventArgs e)
         {
-            Hide();
+            Hide(sender, e);
             SyncMainWinVPWin(2);
         }
 
@@ -1447,7 +1447,7 @@ namespace com.calmenex.syririo.client
             else if (e.Key == Key.F4 && AltDown)
             {
                 // Alt+F4 hides to the tray instead of closing. Handled stops the default close.
-                Hide();
+                Hide(sender, e);
                 e.Handled = true;
                 SyncMainWinVPWin(2);
             }
@@ -1512,7 +1512,7 @@ namespace com.calmenex.syririo.client
             // hide.
             if (!isNotifyIconClose)
             {
-                Hide();
+                Hide(sender, e);
                 SyncMainWinVPWin(2);
                 e.Cancel = true;
             }

@@ -553,7 +553,7 @@ namespace com.calmenex.syririo.client
                             }
                             else
                             {
-                                System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[1]);
+                                System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[0]);
                             }
                             // The working copy is removed whether or not the import succeeded,
                             // unless an exception skipped this line.
@@ -561,7 +561,7 @@ namespace com.calmenex.syririo.client
                         }
                         else
                         {
-                            System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[1]);
+                            System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[0]);
                         }
                     }
                 }
@@ -570,8 +570,8 @@ namespace com.calmenex.syririo.client
             {
                 Log(string.Format("copyDB出错：{0}", ex.Message));
                 System.Windows.MessageBox.Show(
-                    string.Format(SetupResource.IMPORT_ERROR[1] + ":{0}", ex.Message),
-                    SetupResource.INFORMATION[1],
+                    string.Format(SetupResource.IMPORT_ERROR[0] + ":{0}", ex.Message),
+                    SetupResource.INFORMATION[0],
                     System.Windows.MessageBoxButton.OK,
                     System.Windows.MessageBoxImage.Information);
             }

@@ -532,7 +532,7 @@ namespace com.calmenex.syririo.client
                             }
                             else
                             {
-                                System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[1]);
+                                System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[0]);
                             }
                             // The working copy is removed whether the version could be read or
                             // not.
@@ -540,7 +540,7 @@ namespace com.calmenex.syririo.client
                         }
                         else
                         {
-                            System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[1]);
+                            System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[0]);
                         }
                     }
                 }
@@ -550,8 +550,8 @@ namespace com.calmenex.syririo.client
                 Log(string.Format("copyDB出错：{0}", ex.Message));
                 // The error is logged and shown but not rethrown, so the install goes on to the
                 // language update.
-                System.Windows.MessageBox.Show(string.Format(SetupResource.IMPORT_ERROR[1] + ":{0}", ex.Message),
-                    SetupResource.INFORMATION[1], MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                System.Windows.MessageBox.Show(string.Format(SetupResource.IMPORT_ERROR[0] + ":{0}", ex.Message),
+                    SetupResource.INFORMATION[0], MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             finally
             {

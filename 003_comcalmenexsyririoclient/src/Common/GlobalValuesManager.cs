@@ -1433,7 +1433,7 @@ namespace com.calmenex.syririo.client.Common
                 String chStr = alphas.Substring(i, maxCharLen);
                 Char[] revStr = chStr.ToCharArray();
                 Array.Reverse(revStr);
-                if (passwordLower.IndexOf(chStr) != -1 || passwordLower.IndexOf(revStr.ToString()) != -1)
+                if (passwordLower.IndexOf(chStr) != -1 || passwordLower.IndexOf(new String(revStr)) != -1)
                 {
                     consecUpper += 1;
                 }
@@ -1445,7 +1445,7 @@ namespace com.calmenex.syririo.client.Common
                 String chStr = numbers.Substring(i, maxCharLen);
                 Char[] revStr = chStr.ToCharArray();
                 Array.Reverse(revStr);
-                if (passwordLower.IndexOf(chStr) != -1 || passwordLower.IndexOf(revStr.ToString()) != -1)
+                if (passwordLower.IndexOf(chStr) != -1 || passwordLower.IndexOf(new String(revStr)) != -1)
                 {
                     consecLower += 1;
                 }

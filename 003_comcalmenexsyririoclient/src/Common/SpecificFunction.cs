@@ -103,6 +103,7 @@ namespace com.calmenex.syririo.client.Common
                         value.Add(sql);
                         sql = string.Format(ConstsSQL.SQL_DELETE_SPECIFICFUNCTION, sf.specificfunctiontype,
                             sf.itemtype);
+                        value.Add(sql);
                     }
 
                     SQLiteDBManager.ExecuteSqlTran(value);

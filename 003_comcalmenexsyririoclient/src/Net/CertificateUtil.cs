@@ -8,13 +8,10 @@ namespace com.calmenex.syririo.client.Net
 {
     public static class CertificateUtil
     {
-         /// <summary>
-         /// Each call adds the handler again; repeats are harmless because every copy applies the
-         /// same no-error rule.
-         /// </summary>
          public static void SetCertificatePolicy()
         {
             // 对服务器端证书进行有效性校验 
+            ServicePointManager.ServerCertificateValidationCallback -= RemoteCertificateValidate;
             ServicePointManager.ServerCertificateValidationCallback += RemoteCertificateValidate;
         }
 

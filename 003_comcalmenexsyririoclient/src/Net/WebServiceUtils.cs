@@ -95,9 +95,10 @@ namespace com.calmenex.syririo.client.Net
                                     commandObj = new CommandDeviceBlackListDownload();
                                     break;
                                 case "C0007":
+                                case "C0008":
                                     commandObj = new CommandClientBlackListDownload();
                                     break;
-                                case "C0008":
+                                case "C0009":
                                     commandObj = new CommandSpecificFunctionDownload();
                                     break;
                                 case "C0010":
@@ -344,7 +345,6 @@ namespace com.calmenex.syririo.client.Net
                     default:
                         break;
                 }
-                returnType = ResultType.success;
             }
             catch (Exception ex)
             {

@@ -630,6 +630,10 @@ namespace com.calmenex.syririo.client.UI.DataSearch
                             {
                                 listDataSearch.Add(ExportDataToExcel.Format(GlobalsVars.CommonCurrency[Convert.ToInt32(row["currencytype"])].currencyname, strFormat));
                             }
+                            else
+                            {
+                                listDataSearch.Add(ExportDataToExcel.Format("--", strFormat));
+                            }
 
                             listDataSearch.Add(ExportDataToExcel.Format((row["currencyvalue"].ToString()), strFormat));
                             // businesstype must be 1 or 2 here. Any other value falls outside
@@ -666,9 +670,9 @@ namespace com.calmenex.syririo.client.UI.DataSearch
                     this.Dispatcher.BeginInvoke((Action)(() =>
                     {
                         this.BusyIndicator.IsBusy = false;
-                        // Reaching the cap means some matching records were left out, so the user
+                        // More matching records than the cap means some were left out, so the user
                         // is warned instead of told it succeeded.
-                        if (classExportQuery.nMax >= exportNumAll)
+                        if (this.classPageQuery.nMax > exportNumAll)
                         {
                             MessageBox.Show(string.Format(ConvertUtils.GetResource("DATASEARCH_QUERYCONTENTISTOOLARGE"), classExportQuery.nMax), ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Warning);
                         }

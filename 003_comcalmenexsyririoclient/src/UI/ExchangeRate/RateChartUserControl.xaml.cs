@@ -135,7 +135,7 @@ namespace com.calmenex.syririo.client.UI.ExchangeRate
                 {
                     Label label = new Label();
                     label.Style = this.FindResource("TextVertical") as Style;
-                    label.Content = (min + i * (max - min) / (CanvasHeight - 10)).ToString("F4");
+                    label.Content = (min + i * (max - min) / (CanvasHeight - 20)).ToString("F4");
                     label.Margin = new Thickness(790, 0, 0, i + 17.5);
                     myGrid.Children.Add(label);
                 }

@@ -425,7 +425,7 @@ namespace com.calmenex.syririo.client.UI.FakeNoteManager
                                 Number = (i + 1).ToString("0000"),
                                 Date = dsFakeNoteInfo.Tables[0].Rows[i]["currencycountdate"].ToString().Split(' ')[0],
                                 Time = dsFakeNoteInfo.Tables[0].Rows[i]["currencycountdate"].ToString().Split(' ')[1],
-                                DateTime = dsFakeNoteInfo.Tables[0].Rows[i]["currencycountdate"].ToString().Split(' ')[0],
+                                DateTime = dsFakeNoteInfo.Tables[0].Rows[i]["currencycountdate"].ToString(),
                                 CurrencyType = GlobalsVars.CommonCurrency == null ? "--" : GlobalsVars.CommonCurrency[int.Parse(dsFakeNoteInfo.Tables[0].Rows[i]["currencytype"].ToString())].currencyname,
                                 CurrencyValue = dsFakeNoteInfo.Tables[0].Rows[i]["currencyvalue"].ToString(),
                                 BusinessType = (dsFakeNoteInfo.Tables[0].Rows[i]["businesstype"].ToString() == "2") ? ConvertUtils.GetResource("BUSINESSTYPE_COLLECT") : ConvertUtils.GetResource("BUSINESSTYPE_PAY"),

@@ -106,6 +106,8 @@ namespace com.calmenex.syririo.client.UI.Maintenance
             wrBillCounter bc = UsbServer.getBillCounter();
             if (bc == null)
             {
+                this.isChecking = false;
+                GlobalsVars.SetChangeTabIsEnable(true);
                 return;
             }
 

@@ -200,7 +200,7 @@ namespace com.calmenex.syririo.client.UI.Menu
             int dataExportValue = 1000000;
             string langcd = "zh-CN";
             // Holds the local time to the hour, e.g. "yyyy-MM-dd HH". It becomes the Updatedate
-            // sent to the server and the second argument of the shop-info language update.
+            // sent to the server.
             string countrycd = DateTime.Now.ToString("yyyy-MM-dd HH");
             // Stays true unless the user declines one of the confirmation prompts below. While it
             // is false, none of the queued SQL is executed.
@@ -339,7 +339,7 @@ namespace com.calmenex.syririo.client.UI.Menu
                         updateSql = string.Format(ConstsSQL.SQL_UPDATE_TURNSWITCH, langcd, SysParametersType.CURRENT_LANGCD);
                         sqlList.Add(updateSql);
                         //修改用户信息表语言
-                        updateSql = string.Format(ConstsSQL.SQL_UPDATE_SHOPINFO_LANGCOUNTRY, langcd, countrycd, GlobalsVars.AdminOperatorid);
+                        updateSql = string.Format(ConstsSQL.SQL_UPDATE_SHOPINFO_LANGCOUNTRY, langcd, GlobalsVars.Countrycd, GlobalsVars.AdminOperatorid);
                         sqlList.Add(updateSql);
                         langCountryChange = true;
                     }
@@ -415,13 +415,12 @@ namespace com.calmenex.syririo.client.UI.Menu
                             {
                                 MainWindow mw = exitWindow as MainWindow;
 
-                                // Tab names are expected to be a four-character prefix followed by
-                                // the MenuID number. A name that does not parse throws into the
-                                // catch below, after the SQL has already been committed.
+                                // Tab names are "tab_" followed by the MenuID number; the last tab
+                                // is "hidetab".
                                 for (int i = 0; i < mw.calmenexTabControl.Items.Count; i++)
                                 {
                                     TabItem item = mw.calmenexTabControl.Items[i] as TabItem;
-                                    if (int.Parse(item.Name.Substring(4)) == (int)MenuID.ExchangeRate)
+                                    if (item.Name == "tab_" + (int)MenuID.ExchangeRate)
                                     {
                                         Grid grid = item.Content as Grid;
                                         if (grid == null)

@@ -146,7 +146,7 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                             }
                             else if (!brtc.Yuan && brtc.Zhang2)
                             {
-                                int total = 100 * brtc.Num100 + 50 * brtc.Num50 + 100 * brtc.Num20 + 100 * brtc.Num10 + 100 * brtc.Num5;
+                                int total = 100 * brtc.Num100 + 50 * brtc.Num50 + 20 * brtc.Num20 + 10 * brtc.Num10 + 5 * brtc.Num5;
                                 viewCurrencyAmount("1", total.ToString());
                             }
 
@@ -156,27 +156,27 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
 
                             if (brtc.Num5 != 0)
                             {
-                                ht.Add("5", brtc.Num5);
+                                ht.Add(5, brtc.Num5);
                             }
 
                             if (brtc.Num10 != 0)
                             {
-                                ht.Add("10", brtc.Num10);
+                                ht.Add(10, brtc.Num10);
                             }
 
                             if (brtc.Num20 != 0)
                             {
-                                ht.Add("20", brtc.Num20);
+                                ht.Add(20, brtc.Num20);
                             }
 
                             if (brtc.Num50 != 0)
                             {
-                                ht.Add("50", brtc.Num50);
+                                ht.Add(50, brtc.Num50);
                             }
 
                             if (brtc.Num100 != 0)
                             {
-                                ht.Add("100", brtc.Num100);
+                                ht.Add(100, brtc.Num100);
                             }
 
                             if (ht.Count != 0)
@@ -192,11 +192,11 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                                 {
                                     if (isTwo)
                                     {
-                                        strFaceValueAdd += string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], htFaceValue[listKey[i]], " ");
+                                        strFaceValueAdd += string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], ht[listKey[i]], " ");
                                     }
                                     else
                                     {
-                                        string strValue = strFaceValue + string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], htFaceValue[listKey[i]], " ");
+                                        string strValue = strFaceValue + string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], ht[listKey[i]], " ");
                                         //对单位进一步优化后英文长度是56，所以此处也手动设成56
                                         if (ConvertUtils.GetStrLength(strValue) >= 56)
                                         {
@@ -204,11 +204,11 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                                             // first line to 56 or more, that entry and all later
                                             // ones go to the second line, even short ones.
                                             isTwo = true;
-                                            strFaceValueAdd += string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], htFaceValue[listKey[i]], " ");
+                                            strFaceValueAdd += string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], ht[listKey[i]], " ");
                                         }
                                         else
                                         {
-                                            strFaceValue += string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], htFaceValue[listKey[i]], " ");
+                                            strFaceValue += string.Format(ConvertUtils.GetResource("REALTIMEVIEW_COUNT"), listKey[i], ht[listKey[i]], " ");
                                         }
                                     }
                                 }
@@ -1315,10 +1315,10 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
         /// <param name="strNowCurrency"></param>
         private void viewCurrencyAmount(string strNowCurrency, string strNowTotal)
         {
-            // Currencies outside 1 to 12 show the mark of currency 1. The table index is intNow
-            // minus 1, e.g. 12 reads entry 11.
+            // Currencies outside 1 to 11 show the mark of currency 1. The table index is intNow
+            // minus 1, e.g. 11 reads entry 10.
             int intNow = Convert.ToInt32(strNowCurrency);
-            if (intNow < 1 || intNow > 12)
+            if (intNow < 1 || intNow > 11)
             {
                 intNow = 1;
             }

@@ -1308,7 +1308,7 @@ namespace com.calmenex.syririo.client.UI.SoftwareUpgrade
 						BtypeUpdate.ToolTip = string.Empty;
 						GlobalsVars.RemoveStatusMessage(MenuID.SoftwareUpgrade, "C000B");
 						GlobalValuesManager.removeUpdateMark(MenuID.SoftwareUpgrade);
-						BtypeVerInfo.Text = ConvertUtils.GetResource("SOFTWAREUPDATE_CURRENCYVER") + GlobalsVars.BtypeNewVersion;
+						BtypeVerInfo.Text = ConvertUtils.GetResource("SOFTWAREUPDATE_CURRENCYVER") + GlobalStatus.BtypeVersion;
 						MessageBox.Show(ConvertUtils.GetResource("SOFTWAREUPDATE_NEWESTVERINFO"), ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					});
 					return;

@@ -84,9 +84,10 @@ namespace com.calmenex.syririo.client.UI.SpecificFunction
             // 设置语言Event
             GlobalStatus.languageChanged += languageChange;
 
-            // Both subscriptions are removed in UserControl_Unloaded. Loaded can run again after
+            // These subscriptions are removed in UserControl_Unloaded. Loaded can run again after
             // an unload, so each subscribe here has a matching unsubscribe there.
             com.calmenex.syririo.client.Common.SpecificFunction.msgHandle += this.netFresh;
+            UsbServer.UsbDeviceChanged += new UsbServer.UsbDeviceChangedEventHandler(reFresh);
 
             // 得到话音数据，初始化界面
             InitSpecificFunction();
@@ -798,6 +799,10 @@ namespace com.calmenex.syririo.client.UI.SpecificFunction
 
                                 foreach (specificBtn sb1 in currencyBtn)
                                 {
+                                    if (sb1.name == strSubType)
+                                    {
+                                        sb1.status = "4";
+                                    }
                                     if (sb1.status == "4")
                                     {
                                         sb.Append(sb1.name);
