@@ -24,8 +24,6 @@ namespace LibUsbDotNet.Main
 
     public enum EndpointType : byte
     {
-        Control,
-        Isochronous,
         Bulk,
         Interrupt,
     }

@@ -276,7 +276,6 @@ namespace LibUsbDotNet.Simulation
                 // Only the bulk endpoint carries replies; the interrupt endpoint stays silent.
                 if (readEndpointID == ReadEndpointID.Ep01)
                 {
-                    counter.ChunkSize = Math.Min(counter.ChunkSize, readBufferSize);
                     BulkReader = r;
                 }
                 return r;
@@ -296,17 +295,6 @@ namespace LibUsbDotNet.Simulation
             public void Write(byte[] buffer)
             {
                 counter.received(buffer);
-            }
-
-            public void DropPending()
-            {
-                lock (counter.outLock)
-                {
-                    if (counter.session == this)
-                    {
-                        counter.outQueue.Clear();
-                    }
-                }
             }
         }
 
@@ -328,15 +316,8 @@ namespace LibUsbDotNet.Simulation
                 }
             }
 
-            /// <summary>
-            /// Drops what the counter sent and nobody read yet.
-            /// </summary>
             public override bool Reset()
             {
-                if (session.BulkReader == this)
-                {
-                    session.DropPending();
-                }
                 return session.IsOpen;
             }
 

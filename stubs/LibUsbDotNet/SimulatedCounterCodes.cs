@@ -53,7 +53,6 @@ namespace LibUsbDotNet.Simulation
         public const int RGB_IMG_UPLOAD = 0x1100;
         public const int RGB_MODE = 0x1101;
         public const int SET_TIME = 0x2001;
-        public const int AUDIO_PLAY = 0x2002;
         public const int IMG_ADV = 0x2003;
         public const int IMG_ADV_TRANS = 0x2004;
         public const int IMG_ADV_OVER = 0x2005;

@@ -16,7 +16,6 @@ namespace LibUsbDotNet.Simulation
         public byte CurrencyType;
         public string Number = "";
         public uint WarningCode;
-        public byte Version;
     }
 
     public partial class SimulatedCounter
@@ -47,6 +46,7 @@ namespace LibUsbDotNet.Simulation
         private int firmwareLength;
         private List<byte> voice = new List<byte>();
         private List<byte[]> images = new List<byte[]>();
+        private readonly Dictionary<int, int> imageOffsets = new Dictionary<int, int>();
 
         public int Language { get; private set; }
         public int BusynessType { get; private set; }
@@ -61,7 +61,6 @@ namespace LibUsbDotNet.Simulation
         public string TellerDate { get; private set; }
         public string CurrentTeller { get; private set; }
         public int LastKey { get; private set; }
-        public int VoiceType { get; private set; }
         public bool RgbMode { get; private set; }
         public string AdvertText { get; private set; }
         public List<byte[]> AdvertImages { get; private set; }
@@ -214,9 +213,6 @@ namespace LibUsbDotNet.Simulation
                     break;
                 case Codes.VIRTUAL_KEYBOARD:
                     virtualBoard = p[0] == 1;
-                    break;
-                case Codes.AUDIO_PLAY:
-                    VoiceType = BitConverter.ToUInt16(p, 0);
                     break;
                 case Codes.BEEP:
                     Beeps++;
@@ -458,8 +454,6 @@ namespace LibUsbDotNet.Simulation
             }
         }
 
-        private readonly Dictionary<int, int> imageOffsets = new Dictionary<int, int>();
-
         /// <summary>
         /// Counts up to NotesPerBeat notes from the hopper and reports them; see heartBeatTransfer
         /// for the layout.
@@ -478,7 +472,6 @@ namespace LibUsbDotNet.Simulation
                 Array.Copy(BitConverter.GetBytes(n.Value), 0, r, o + 2, 2);
                 Array.Copy(BitConverter.GetBytes(n.WarningCode), 0, r, o + 4, 4);
                 Array.Copy(BitConverter.GetBytes((ushort)lastBatchCount), 0, r, o + 8, 2);
-                r[o + 10] = n.Version;
                 Array.Copy(BitConverter.GetBytes(batchAmount), 0, r, o + 11, 4);
                 ascii(n.Number, r, o + 15, 12);
                 r[o + 27] = n.CurrencyType;

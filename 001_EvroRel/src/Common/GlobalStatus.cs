@@ -66,16 +66,7 @@ namespace EvroRel.Common
 
         public static int setLanguage
         {
-            set
-            {
-                bool changed = language != value;
-                language = value;
-                deleType handler = languageChanged;
-                if (changed && handler != null)
-                {
-                    handler(value);
-                }
-            }
+            set { change(ref language, value, languageChanged); }
         }
 
         public static int getBusynessType
@@ -85,16 +76,7 @@ namespace EvroRel.Common
 
         public static int setBusynessType
         {
-            set
-            {
-                bool changed = busynessType != value;
-                busynessType = value;
-                deleType handler = busynessTypeChanged;
-                if (changed && handler != null)
-                {
-                    handler(value);
-                }
-            }
+            set { change(ref busynessType, value, busynessTypeChanged); }
         }
 
         public static int getCurrencyType
@@ -104,14 +86,17 @@ namespace EvroRel.Common
 
         public static int setCurrencyType
         {
-            set
+            set { change(ref currencyType, value, currencyTypeChanged); }
+        }
+
+        private static void change(ref int field, int value, deleType changed)
+        {
+            if (field != value)
             {
-                bool changed = currencyType != value;
-                currencyType = value;
-                deleType handler = currencyTypeChanged;
-                if (changed && handler != null)
+                field = value;
+                if (changed != null)
                 {
-                    handler(value);
+                    changed(value);
                 }
             }
         }

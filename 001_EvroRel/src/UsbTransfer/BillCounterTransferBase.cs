@@ -61,24 +61,15 @@ namespace EvroRel.UsbTransfer
         protected bool wait(int ms)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (true)
+            while (!hasResult)
             {
-                lock (resultList)
-                {
-                    if (resultCount > 0)
-                    {
-                        return true;
-                    }
-                }
                 int left = (int)(end - DateTime.Now).TotalMilliseconds;
                 if (left <= 0 || !resultEvent.WaitOne(left))
                 {
-                    lock (resultList)
-                    {
-                        return resultCount > 0;
-                    }
+                    return hasResult;
                 }
             }
+            return true;
         }
 
         /// <summary>
@@ -86,16 +77,21 @@ namespace EvroRel.UsbTransfer
         /// </summary>
         protected bool wait()
         {
-            while (true)
+            while (!hasResult)
+            {
+                resultEvent.WaitOne();
+            }
+            return true;
+        }
+
+        private bool hasResult
+        {
+            get
             {
                 lock (resultList)
                 {
-                    if (resultCount > 0)
-                    {
-                        return true;
-                    }
+                    return resultCount > 0;
                 }
-                resultEvent.WaitOne();
             }
         }
 

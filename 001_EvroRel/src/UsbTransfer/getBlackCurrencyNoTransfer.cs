@@ -1,20 +1,13 @@
 using System;
+using EvroRel.Common.DataBeans;
 
 namespace EvroRel.UsbTransfer
 {
-    public class getBlackCurrencyNoTransfer : BillCounterTransferBase
+    public class getBlackCurrencyNoTransfer : statusTransfer
     {
-        private const int timeOut = 800;
-
         public getBlackCurrencyNoTransfer(EvroRel.Common.wrBillCounter bc)
-            : base(bc)
+            : base(bc, (int)Commands.CMD_GET_BLACKNO, 800, true)
         {
-            myBillCounter.registCmd((int)Commands.CMD_GET_BLACKNO, this);
-        }
-
-        public override void Dispose()
-        {
-            myBillCounter.unRegistCmd((int)Commands.CMD_GET_BLACKNO);
         }
 
         /// <summary>
@@ -25,24 +18,12 @@ namespace EvroRel.UsbTransfer
         public bool transfer(int index, out string no)
         {
             no = null;
-            byte[] cmdBuffer = generateCmd(12, (int)Commands.CMD_GET_BLACKNO, BitConverter.GetBytes((ushort)index));
-            if (myBillCounter.isBusy)
-                return false;
-
-            lock (myBillCounter.TransferLock)
+            Frame result = request(12, BitConverter.GetBytes((ushort)index));
+            if (result == null || BitConverter.ToUInt16(result.data, 6) != 0)
             {
-                if (!myBillCounter.writeCmd(cmdBuffer))
-                    return false;
-
-                if (!wait(timeOut))
-                    return false;
-            }
-
-            byte[] data = getResult.data;
-            if (BitConverter.ToUInt16(data, 6) != 0)
                 return false;
-
-            no = System.Text.Encoding.ASCII.GetString(data, 8, 15);
+            }
+            no = System.Text.Encoding.ASCII.GetString(result.data, 8, 15);
             return true;
         }
     }

@@ -1,20 +1,13 @@
 using System;
+using EvroRel.Common.DataBeans;
 
 namespace EvroRel.UsbTransfer
 {
-    public class getBlackListNoTransfer : BillCounterTransferBase
+    public class getBlackListNoTransfer : statusTransfer
     {
-        const int timeOut = 800;
-
         public getBlackListNoTransfer(EvroRel.Common.wrBillCounter bc)
-            : base(bc)
+            : base(bc, (int)Commands.CMD_GET_BLACKLIST_NUM, 800, true)
         {
-            myBillCounter.registCmd((int)Commands.CMD_GET_BLACKLIST_NUM, this);
-        }
-
-        public override void Dispose()
-        {
-            myBillCounter.unRegistCmd((int)Commands.CMD_GET_BLACKLIST_NUM);
         }
 
         /// <summary>
@@ -23,24 +16,12 @@ namespace EvroRel.UsbTransfer
         public bool transfer(out int num)
         {
             num = 0;
-            byte[] tempCmd = generateCmd(12, (int)Commands.CMD_GET_BLACKLIST_NUM, null);
-            if (myBillCounter.isBusy)
+            Frame result = request(12, null);
+            if (result == null)
             {
                 return false;
             }
-
-            lock (myBillCounter.TransferLock)
-            {
-                if (!myBillCounter.writeCmd(tempCmd))
-                {
-                    return false;
-                }
-                if (!wait(timeOut))
-                {
-                    return false;
-                }
-            }
-            num = BitConverter.ToUInt16(getResult.data, 6);
+            num = BitConverter.ToUInt16(result.data, 6);
             return true;
         }
     }

@@ -108,14 +108,6 @@ namespace EvroRel.UsbTransfer
             money.CurrencyTotal = BitConverter.ToUInt16(money.totalSum, 0);
             money.CurrencyNO = Encoding.ASCII.GetString(money.curNumber).Replace("\0", "").Trim();
             money.CurrencyType = money.curType[0];
-
-            ObjectData.Byte_deviceserial = money.serial;
-            ObjectData.Byte_devicedeno = money.curValue;
-            ObjectData.Byte_deviceresult = money.result;
-            ObjectData.Byte_deviceversion = money.version;
-            ObjectData.Byte_devicesum = money.totalSum;
-            ObjectData.Byte_devicecode = money.curNumber;
-            ObjectData.Byte_devicevcny = money.curType;
             return money;
         }
 
@@ -124,20 +116,6 @@ namespace EvroRel.UsbTransfer
         /// </summary>
         private void setDeviceParameter(byte[] data, int offset)
         {
-            ObjectData.DerviceParamer_one = new byte[] { data[offset] };
-            ObjectData.DerviceParamer_two = new byte[] { data[offset + 1] };
-            ObjectData.DerviceParamer_three = new byte[] { data[offset + 2] };
-            ObjectData.DerviceParamer_four = new byte[] { data[offset + 3] };
-            ObjectData.DerviceParamer_five = new byte[] { data[offset + 4] };
-            ObjectData.DerviceParamer_six = new byte[] { data[offset + 5] };
-            ObjectData.DerviceParamer_ser = new byte[] { data[offset + 6] };
-            ObjectData.DerviceParamer_aig = new byte[] { data[offset + 7] };
-            ObjectData.DerviceParamer_ten = new byte[] { data[offset + 8] };
-            ObjectData.DerviceParamer_ele = new byte[] { data[offset + 9] };
-            ObjectData.DerviceParamer_tw = new byte[] { data[offset + 10] };
-            ObjectData.DerviceParamer_1 = new byte[] { data[offset + 11] };
-            ObjectData.DerviceParamer_2 = new byte[] { data[offset + 12] };
-
             DeviceParameter.JIANBIE_LEVEL = data[offset].ToString();
             DeviceParameter.HONGWAI_LEVEL = data[offset + 1].ToString();
             DeviceParameter.ZIGUANG_LEVEL = data[offset + 2].ToString();

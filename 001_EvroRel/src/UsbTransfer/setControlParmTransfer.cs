@@ -15,10 +15,6 @@ namespace EvroRel.UsbTransfer
         /// </summary>
         public bool transfer(int type, byte[] parm)
         {
-            if (parm == null || parm.Length > 12)
-            {
-                return false;
-            }
             byte[] data = new byte[14];
             Array.Copy(BitConverter.GetBytes((ushort)type), 0, data, 0, 2);
             Array.Copy(parm, 0, data, 2, parm.Length);

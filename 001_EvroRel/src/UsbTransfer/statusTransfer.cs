@@ -4,8 +4,8 @@ using EvroRel.Common.DataBeans;
 namespace EvroRel.UsbTransfer
 {
     /// <summary>
-    /// A request the device answers under the same code, with a status word at offset 6 that is
-    /// 0 on success.
+    /// A request the device answers under the same code; transfer() and send() read the word at
+    /// offset 6 as a status that is 0 on success.
     /// </summary>
     public class statusTransfer : BillCounterTransferBase
     {

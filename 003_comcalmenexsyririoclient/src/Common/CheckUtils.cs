@@ -117,66 +117,36 @@ namespace com.calmenex.syririo.client.Common
                     case CheckType.IsNotEmpty:
                     case CheckType.IsNotNull:
                     case CheckType.IsNull:
-                        if (value.Length == 0)
-                        {
-                            msgKey = "ERR_MSG_CHECK_NOTNULL";
-                        }
+                        msgKey = value.Length == 0 ? "ERR_MSG_CHECK_NOTNULL" : null;
                         break;
                     case CheckType.IsEmptyStringOrNull:
                     case CheckType.BLANK:
-                        if (value.Trim().Length == 0)
-                        {
-                            msgKey = "ERR_MSG_CHECK_NOTNULL";
-                        }
+                        msgKey = value.Trim().Length == 0 ? "ERR_MSG_CHECK_NOTNULL" : null;
                         break;
                     case CheckType.IsLengthStr:
                     case CheckType.IsOnlyNumberPasswordLength:
-                        if (value.Length < minLength || value.Length > maxLength)
-                        {
-                            msgKey = "ERR_MSG_CHECK_LENGTH";
-                        }
+                        msgKey = value.Length < minLength || value.Length > maxLength ? "ERR_MSG_CHECK_LENGTH" : null;
                         break;
                     case CheckType.IsMobile:
-                        if (!REGEX_MOBILE.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_MOBILE";
-                        }
+                        msgKey = REGEX_MOBILE.IsMatch(value) ? null : "ERR_MSG_CHECK_MOBILE";
                         break;
                     case CheckType.IsTel:
-                        if (!REGEX_TEL.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_TEL";
-                        }
+                        msgKey = REGEX_TEL.IsMatch(value) ? null : "ERR_MSG_CHECK_TEL";
                         break;
                     case CheckType.IsValidEmail:
-                        if (!REGEX_EMAIL.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_EMAIL";
-                        }
+                        msgKey = REGEX_EMAIL.IsMatch(value) ? null : "ERR_MSG_CHECK_EMAIL";
                         break;
                     case CheckType.IsNormalCharOrValidEmail:
-                        if (!REGEX_NORMALCHAR.IsMatch(value) && !REGEX_EMAIL.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_NORMALCHAR_OR_EMAIL";
-                        }
+                        msgKey = REGEX_NORMALCHAR.IsMatch(value) || REGEX_EMAIL.IsMatch(value) ? null : "ERR_MSG_CHECK_NORMALCHAR_OR_EMAIL";
                         break;
                     case CheckType.IsNormalChineseChar:
-                        if (!REGEX_NORMALCHINESECHAR.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_NORMALCHINESECHAR";
-                        }
+                        msgKey = REGEX_NORMALCHINESECHAR.IsMatch(value) ? null : "ERR_MSG_CHECK_NORMALCHINESECHAR";
                         break;
                     case CheckType.IsPasswordChar:
-                        if (!REGEX_PASSWORDCHAR.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_PASSWORDCHAR";
-                        }
+                        msgKey = REGEX_PASSWORDCHAR.IsMatch(value) ? null : "ERR_MSG_CHECK_PASSWORDCHAR";
                         break;
                     case CheckType.IsOnlyNumberPassword:
-                        if (!REGEX_NUMBER.IsMatch(value))
-                        {
-                            msgKey = "ERR_MSG_CHECK_ONLYNUMBER";
-                        }
+                        msgKey = REGEX_NUMBER.IsMatch(value) ? null : "ERR_MSG_CHECK_ONLYNUMBER";
                         break;
                 }
                 if (msgKey != null)

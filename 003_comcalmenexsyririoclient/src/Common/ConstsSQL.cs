@@ -14,7 +14,7 @@ namespace com.calmenex.syririo.client.Common
         // {0}:值 {1}:参数代码
         public const string SQL_UPDATE_PARAMETER = "UPDATE M_PARAMETER SET value = '{0}' WHERE code = '{1}'";
 
-        public const string SQL_UPDATE_TURNSWITCH = "UPDATE M_PARAMETER SET value = '{0}' WHERE code = '{1}'";
+        public const string SQL_UPDATE_TURNSWITCH = SQL_UPDATE_PARAMETER;
 
         // {0}:值 {1}:参数代码 {2}:说明
         public const string SQL_REPLACE_PARAMETER = "INSERT OR REPLACE INTO M_PARAMETER (code, value, description) VALUES ('{1}', '{0}', '{2}')";
@@ -54,7 +54,7 @@ namespace com.calmenex.syririo.client.Common
 
         public const string SQL_SELECT_SYS_SHOPSINFO = "SELECT * FROM T_SHOPSINFO WHERE adminflag = '{0}' AND validflag = 'Y'";
 
-        public const string SQL_SELECT_SHOPSINFOLIST = "SELECT * FROM T_SHOPSINFO WHERE adminflag = '{0}' AND validflag = 'Y'";
+        public const string SQL_SELECT_SHOPSINFOLIST = SQL_SELECT_SYS_SHOPSINFO;
 
         public const string SQL_SELECT_SHOPINFO = "SELECT * FROM T_SHOPSINFO WHERE operatorid = '{0}' AND validflag = 'Y'";
 
@@ -415,13 +415,12 @@ namespace com.calmenex.syririo.client.Common
         public const string SQL_SELECT_ISNAMEEXIST = "SELECT alarmid FROM T_ALARMINFO WHERE UPPER(alarmname) = '{0}' AND validflag = 'Y'";
 
         // {0}:名称（大写） {1}:修改中的报警ID
-        public const string SQL_SELECT_ISNAMEEXIST_MMODIFY = "SELECT alarmid FROM T_ALARMINFO WHERE UPPER(alarmname) = '{0}' AND validflag = 'Y' AND alarmid <> {1}";
+        public const string SQL_SELECT_ISNAMEEXIST_MMODIFY = SQL_SELECT_ISNAMEEXIST + " AND alarmid <> {1}";
 
         public const string SQL_SELECT_IS_CURRENCYNO_EXIST = "SELECT b.alarmid FROM T_BLACKCURRENCY b JOIN T_ALARMINFO a ON a.alarmid = b.alarmid"
             + " WHERE b.currencyno = '{0}' AND a.validflag = 'Y'";
 
-        public const string SQL_SELECT_IS_CURRENCYNO_EXIST_FOR_MODIFY = "SELECT b.alarmid FROM T_BLACKCURRENCY b JOIN T_ALARMINFO a ON a.alarmid = b.alarmid"
-            + " WHERE b.currencyno = '{0}' AND a.validflag = 'Y' AND b.alarmid <> {1}";
+        public const string SQL_SELECT_IS_CURRENCYNO_EXIST_FOR_MODIFY = SQL_SELECT_IS_CURRENCYNO_EXIST + " AND b.alarmid <> {1}";
 
         // 客户自定义黑名单 {0}:名称 {1}:提示
         public const string SQL_INSERT_ITEM_INTO_BLACKLIST = "INSERT INTO T_ALARMINFO (alarmtype, alarmname, alarmprompt, picture, selfflag, serverid, serverversionno, validflag)"
@@ -432,12 +431,11 @@ namespace com.calmenex.syririo.client.Common
 
         public const string SQL_DELETE_ITEM_IN_BLACKLIST = "UPDATE T_ALARMINFO SET validflag = 'N' WHERE alarmid = {0}";
 
-        // {0}:报警ID（或 @alarmid） {1}:冠字号
-        public const string SQL_INSERT_ITEM_CURRENCYBLACKLIST = "INSERT INTO T_BLACKCURRENCY (alarmid, currencyno) VALUES ({0}, '{1}')";
+        public const string SQL_INSERT_ITEM_CURRENCYBLACKLIST = SQL_INSERT_BLACKCURRENCYLIST;
 
         public const string SQL_DELETE_ORIGIN_BLACKCURRENCYLIST = "DELETE FROM T_BLACKCURRENCY WHERE alarmid = {0}";
 
-        public const string SQL_DELETE_CURRENCYNO_IN_BLACKCURRENCYLIST = "DELETE FROM T_BLACKCURRENCY WHERE alarmid = {0}";
+        public const string SQL_DELETE_CURRENCYNO_IN_BLACKCURRENCYLIST = SQL_DELETE_ORIGIN_BLACKCURRENCYLIST;
 
         #endregion
 

@@ -80,21 +80,7 @@ namespace com.calmenex.syririo.client.Common
         #region 执行SQL语句
 
         /// <summary>
-        /// 执行SQL语句，返回影响的记录数
-        /// </summary>
-        public static int ExecuteSql(string SQLString)
-        {
-            using (SQLiteConnection connection = OpenConnection())
-            {
-                using (SQLiteCommand cmd = new SQLiteCommand(SQLString, connection))
-                {
-                    return cmd.ExecuteNonQuery();
-                }
-            }
-        }
-
-        /// <summary>
-        /// 执行带参数的SQL语句，返回影响的记录数
+        /// 执行（带参数的）SQL语句，返回影响的记录数
         /// </summary>
         public static int ExecuteSql(string SQLString, params SQLiteParameter[] cmdParms)
         {
@@ -102,10 +88,7 @@ namespace com.calmenex.syririo.client.Common
             {
                 using (SQLiteCommand cmd = new SQLiteCommand(SQLString, connection))
                 {
-                    if (cmdParms != null)
-                    {
-                        cmd.Parameters.AddRange(cmdParms);
-                    }
+                    cmd.Parameters.AddRange(cmdParms);
                     return cmd.ExecuteNonQuery();
                 }
             }
@@ -115,6 +98,19 @@ namespace com.calmenex.syririo.client.Common
         /// 在一个事务中执行多条SQL语句，返回影响的记录数合计
         /// </summary>
         public static int ExecuteSqlTran(ArrayList SQLStringList)
+        {
+            return ExecuteSqlTran(SQLStringList, null);
+        }
+
+        /// <summary>
+        /// 在一个事务中执行多条带参数的SQL语句（key 为SQL语句，value 为 SQLiteParameter[] 或 null），返回影响的记录数合计
+        /// </summary>
+        public static int ExecuteSqlTran(Hashtable SQLStringList)
+        {
+            return ExecuteSqlTran(SQLStringList.Keys, SQLStringList);
+        }
+
+        private static int ExecuteSqlTran(IEnumerable SQLStringList, Hashtable cmdParmsList)
         {
             int count = 0;
             using (SQLiteConnection connection = OpenConnection())
@@ -132,47 +128,14 @@ namespace com.calmenex.syririo.client.Common
                                 if (strsql.Trim().Length > 1)
                                 {
                                     cmd.CommandText = strsql;
+                                    cmd.Parameters.Clear();
+                                    SQLiteParameter[] cmdParms = cmdParmsList == null ? null : cmdParmsList[sql] as SQLiteParameter[];
+                                    if (cmdParms != null)
+                                    {
+                                        cmd.Parameters.AddRange(cmdParms);
+                                    }
                                     count += cmd.ExecuteNonQuery();
                                 }
-                            }
-                            tran.Commit();
-                        }
-                        catch
-                        {
-                            tran.Rollback();
-                            throw;
-                        }
-                    }
-                }
-            }
-            return count;
-        }
-
-        /// <summary>
-        /// 在一个事务中执行多条带参数的SQL语句（key 为SQL语句，value 为 SQLiteParameter[] 或 null），返回影响的记录数合计
-        /// </summary>
-        public static int ExecuteSqlTran(Hashtable SQLStringList)
-        {
-            int count = 0;
-            using (SQLiteConnection connection = OpenConnection())
-            {
-                using (SQLiteTransaction tran = connection.BeginTransaction())
-                {
-                    using (SQLiteCommand cmd = new SQLiteCommand(connection))
-                    {
-                        cmd.Transaction = tran;
-                        try
-                        {
-                            foreach (DictionaryEntry entry in SQLStringList)
-                            {
-                                cmd.CommandText = entry.Key.ToString();
-                                cmd.Parameters.Clear();
-                                SQLiteParameter[] cmdParms = entry.Value as SQLiteParameter[];
-                                if (cmdParms != null)
-                                {
-                                    cmd.Parameters.AddRange(cmdParms);
-                                }
-                                count += cmd.ExecuteNonQuery();
                             }
                             tran.Commit();
                         }

@@ -3,186 +3,186 @@ namespace com.calmenex.syririo.client.ws {
     using System.Xml.Schema;
     using System.Xml.Serialization;
 
-    [ServiceContract(Namespace="http://ws.server.syririo.calmenex.com/", ConfigurationName="com.calmenex.syririo.client.ws.SyriRioService")]
+    [ServiceContract(Namespace="http://ws.server.syririo.calmenex.com/")]
     public interface SyriRioService {
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadFakeMoneyWithImageRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadFakeMoneyWithImageResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadFakeMoneyWithImageRequest")]
+        [XmlSerializerFormat]
         uploadFakeMoneyWithImageResponse uploadFakeMoneyWithImage(uploadFakeMoneyWithImage request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getClientLinkRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getClientLinkResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getClientLinkRequest")]
+        [XmlSerializerFormat]
         getClientLinkResponse getClientLink(getClientLink request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientLogRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientLogResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientLogRequest")]
+        [XmlSerializerFormat]
         uploadClientLogResponse uploadClientLog(uploadClientLog request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/updateSoftwareVersionRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/updateSoftwareVersionResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/updateSoftwareVersionRequest")]
+        [XmlSerializerFormat]
         updateSoftwareVersionResponse updateSoftwareVersion(updateSoftwareVersion request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadFakeRecordRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadFakeRecordResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadFakeRecordRequest")]
+        [XmlSerializerFormat]
         uploadFakeRecordResponse uploadFakeRecord(uploadFakeRecord request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/sendVerificationCodeRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/sendVerificationCodeResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/sendVerificationCodeRequest")]
+        [XmlSerializerFormat]
         sendVerificationCodeResponse sendVerificationCode(sendVerificationCode request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getDistrictsRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getDistrictsResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getDistrictsRequest")]
+        [XmlSerializerFormat]
         getDistrictsResponse getDistricts(getDistricts request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getSoftwareUpgradeRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getSoftwareUpgradeResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getSoftwareUpgradeRequest")]
+        [XmlSerializerFormat]
         getSoftwareUpgradeResponse getSoftwareUpgrade(getSoftwareUpgrade request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getExchangeRateRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getExchangeRateResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getExchangeRateRequest")]
+        [XmlSerializerFormat]
         getExchangeRateResponse getExchangeRate(getExchangeRate request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/registerAccountRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/registerAccountResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/registerAccountRequest")]
+        [XmlSerializerFormat]
         registerAccountResponse registerAccount(registerAccount request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getCitiesRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getCitiesResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getCitiesRequest")]
+        [XmlSerializerFormat]
         getCitiesResponse getCities(getCities request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/loginRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/loginResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/loginRequest")]
+        [XmlSerializerFormat]
         loginResponse login(login request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadSumRecordRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadSumRecordResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadSumRecordRequest")]
+        [XmlSerializerFormat]
         uploadSumRecordResponse uploadSumRecord(uploadSumRecord request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadCounterRecordV2Request", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadCounterRecordV2Response")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadCounterRecordV2Request")]
+        [XmlSerializerFormat]
         uploadCounterRecordV2Response uploadCounterRecordV2(uploadCounterRecordV2 request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/updateAccountRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/updateAccountResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/updateAccountRequest")]
+        [XmlSerializerFormat]
         updateAccountResponse updateAccount(updateAccount request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/isAccountUniqueRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/isAccountUniqueResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/isAccountUniqueRequest")]
+        [XmlSerializerFormat]
         isAccountUniqueResponse isAccountUnique(isAccountUnique request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/queryIndividualOrderRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/queryIndividualOrderResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/queryIndividualOrderRequest")]
+        [XmlSerializerFormat]
         queryIndividualOrderResponse queryIndividualOrder(queryIndividualOrder request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getCountrysRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getCountrysResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getCountrysRequest")]
+        [XmlSerializerFormat]
         getCountrysResponse getCountrys(getCountrys request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/resetPwdRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/resetPwdResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/resetPwdRequest")]
+        [XmlSerializerFormat]
         resetPwdResponse resetPwd(resetPwd request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/loginV3Request", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/loginV3Response")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/loginV3Request")]
+        [XmlSerializerFormat]
         loginV3Response loginV3(loginV3 request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getZRSoftwareBCRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getZRSoftwareBCResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getZRSoftwareBCRequest")]
+        [XmlSerializerFormat]
         getZRSoftwareBCResponse getZRSoftwareBC(getZRSoftwareBC request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/sendIndividualOrderRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/sendIndividualOrderResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/sendIndividualOrderRequest")]
+        [XmlSerializerFormat]
         sendIndividualOrderResponse sendIndividualOrder(sendIndividualOrder request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getClientBlackPackageRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getClientBlackPackageResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getClientBlackPackageRequest")]
+        [XmlSerializerFormat]
         getClientBlackPackageResponse getClientBlackPackage(getClientBlackPackage request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientQueryResultRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientQueryResultResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientQueryResultRequest")]
+        [XmlSerializerFormat]
         uploadClientQueryResultResponse uploadClientQueryResult(uploadClientQueryResult request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadCounterRecordRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadCounterRecordResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadCounterRecordRequest")]
+        [XmlSerializerFormat]
         uploadCounterRecordResponse uploadCounterRecord(uploadCounterRecord request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadMachineRepairParamRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadMachineRepairParamResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadMachineRepairParamRequest")]
+        [XmlSerializerFormat]
         uploadMachineRepairParamResponse uploadMachineRepairParam(uploadMachineRepairParam request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/processActionV2Request", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/processActionV2Response")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/processActionV2Request")]
+        [XmlSerializerFormat]
         processActionV2Response processActionV2(processActionV2 request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientParameterRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientParameterResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadClientParameterRequest")]
+        [XmlSerializerFormat]
         uploadClientParameterResponse uploadClientParameter(uploadClientParameter request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/cmdFeedbackRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/cmdFeedbackResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/cmdFeedbackRequest")]
+        [XmlSerializerFormat]
         cmdFeedbackResponse cmdFeedback(cmdFeedback request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getProvincesRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getProvincesResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getProvincesRequest")]
+        [XmlSerializerFormat]
         getProvincesResponse getProvinces(getProvinces request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadMachineErrorsRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadMachineErrorsResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadMachineErrorsRequest")]
+        [XmlSerializerFormat]
         uploadMachineErrorsResponse uploadMachineErrors(uploadMachineErrors request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/registerAccountV2Request", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/registerAccountV2Response")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/registerAccountV2Request")]
+        [XmlSerializerFormat]
         registerAccountV2Response registerAccountV2(registerAccountV2 request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/reportMachineRepairRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/reportMachineRepairResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/reportMachineRepairRequest")]
+        [XmlSerializerFormat]
         reportMachineRepairResponse reportMachineRepair(reportMachineRepair request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getWRSoftwareBCRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getWRSoftwareBCResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getWRSoftwareBCRequest")]
+        [XmlSerializerFormat]
         getWRSoftwareBCResponse getWRSoftwareBC(getWRSoftwareBC request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getIndividualOrderRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getIndividualOrderResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getIndividualOrderRequest")]
+        [XmlSerializerFormat]
         getIndividualOrderResponse getIndividualOrder(getIndividualOrder request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getSoftwareBCRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getSoftwareBCResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getSoftwareBCRequest")]
+        [XmlSerializerFormat]
         getSoftwareBCResponse getSoftwareBC(getSoftwareBC request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/isAccountCheckRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/isAccountCheckResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/isAccountCheckRequest")]
+        [XmlSerializerFormat]
         isAccountCheckResponse isAccountCheck(isAccountCheck request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/heartbeatRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/heartbeatResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/heartbeatRequest")]
+        [XmlSerializerFormat]
         heartbeatResponse heartbeat(heartbeat request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadSelfBlackListRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/uploadSelfBlackListResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/uploadSelfBlackListRequest")]
+        [XmlSerializerFormat]
         uploadSelfBlackListResponse uploadSelfBlackList(uploadSelfBlackList request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/sendMessageRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/sendMessageResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/sendMessageRequest")]
+        [XmlSerializerFormat]
         sendMessageResponse sendMessage(sendMessage request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getClientBlackPackageV2Request", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getClientBlackPackageV2Response")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getClientBlackPackageV2Request")]
+        [XmlSerializerFormat]
         getClientBlackPackageV2Response getClientBlackPackageV2(getClientBlackPackageV2 request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/updateUseStateRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/updateUseStateResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/updateUseStateRequest")]
+        [XmlSerializerFormat]
         updateUseStateResponse updateUseState(updateUseState request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getIndividualRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/getIndividualResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/getIndividualRequest")]
+        [XmlSerializerFormat]
         getIndividualResponse getIndividual(getIndividual request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/loginV2Request", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/loginV2Response")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/loginV2Request")]
+        [XmlSerializerFormat]
         loginV2Response loginV2(loginV2 request);
 
-        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/queryIndividualOrderCNRequest", ReplyAction="http://ws.server.syririo.calmenex.com/SyriRioService/queryIndividualOrderCNResponse")]
-        [XmlSerializerFormat(SupportFaults=true)]
+        [OperationContract(Action="http://ws.server.syririo.calmenex.com/SyriRioService/queryIndividualOrderCNRequest")]
+        [XmlSerializerFormat]
         queryIndividualOrderCNResponse queryIndividualOrderCN(queryIndividualOrderCN request);
     }
 
@@ -595,7 +595,7 @@ namespace com.calmenex.syririo.client.ws {
         public System.DateTime updatedDate;
     }
 
-    [MessageContract(WrapperName="uploadFakeMoneyWithImage", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadFakeMoneyWithImage {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -626,14 +626,14 @@ namespace com.calmenex.syririo.client.ws {
         public byte[] arg8;
     }
 
-    [MessageContract(WrapperName="uploadFakeMoneyWithImageResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadFakeMoneyWithImageResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="getClientLink", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getClientLink {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -643,14 +643,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg1;
     }
 
-    [MessageContract(WrapperName="getClientLinkResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getClientLinkResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getClientLinkResult @return;
     }
 
-    [MessageContract(WrapperName="uploadClientLog", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadClientLog {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -663,14 +663,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg2;
     }
 
-    [MessageContract(WrapperName="uploadClientLogResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadClientLogResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="updateSoftwareVersion", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class updateSoftwareVersion {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -686,11 +686,11 @@ namespace com.calmenex.syririo.client.ws {
         public string arg3;
     }
 
-    [MessageContract(WrapperName="updateSoftwareVersionResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class updateSoftwareVersionResponse {
     }
 
-    [MessageContract(WrapperName="uploadFakeRecord", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadFakeRecord {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -703,14 +703,14 @@ namespace com.calmenex.syririo.client.ws {
         public string[] arg2;
     }
 
-    [MessageContract(WrapperName="uploadFakeRecordResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadFakeRecordResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="sendVerificationCode", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class sendVerificationCode {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -726,28 +726,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg3;
     }
 
-    [MessageContract(WrapperName="sendVerificationCodeResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class sendVerificationCodeResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="getDistricts", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getDistricts {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="getDistrictsResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getDistrictsResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public areaResult @return;
     }
 
-    [MessageContract(WrapperName="getSoftwareUpgrade", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getSoftwareUpgrade {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -766,56 +766,56 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="getSoftwareUpgradeResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getSoftwareUpgradeResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getSoftwareUpgradeResult @return;
     }
 
-    [MessageContract(WrapperName="getExchangeRate", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getExchangeRate {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement("arg0", Form=XmlSchemaForm.Unqualified)]
         public string[] arg0;
     }
 
-    [MessageContract(WrapperName="getExchangeRateResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getExchangeRateResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public exchangeRateResult @return;
     }
 
-    [MessageContract(WrapperName="registerAccount", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class registerAccount {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public wsUser arg0;
     }
 
-    [MessageContract(WrapperName="registerAccountResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class registerAccountResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public registerAccountResult @return;
     }
 
-    [MessageContract(WrapperName="getCities", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getCities {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="getCitiesResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getCitiesResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public areaResult @return;
     }
 
-    [MessageContract(WrapperName="login", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class login {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -834,14 +834,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="loginResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class loginResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public loginResult @return;
     }
 
-    [MessageContract(WrapperName="uploadSumRecord", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadSumRecord {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -854,14 +854,14 @@ namespace com.calmenex.syririo.client.ws {
         public wsSumRecord[] arg2;
     }
 
-    [MessageContract(WrapperName="uploadSumRecordResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadSumRecordResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="uploadCounterRecordV2", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadCounterRecordV2 {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -871,42 +871,42 @@ namespace com.calmenex.syririo.client.ws {
         public string[] arg1;
     }
 
-    [MessageContract(WrapperName="uploadCounterRecordV2Response", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadCounterRecordV2Response {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="updateAccount", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class updateAccount {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public wsUser arg0;
     }
 
-    [MessageContract(WrapperName="updateAccountResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class updateAccountResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="isAccountUnique", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class isAccountUnique {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="isAccountUniqueResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class isAccountUniqueResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public accountUniqueResult @return;
     }
 
-    [MessageContract(WrapperName="queryIndividualOrder", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class queryIndividualOrder {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -919,25 +919,25 @@ namespace com.calmenex.syririo.client.ws {
         public string arg2;
     }
 
-    [MessageContract(WrapperName="queryIndividualOrderResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class queryIndividualOrderResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public queryIndividualOrderResult @return;
     }
 
-    [MessageContract(WrapperName="getCountrys", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getCountrys {
     }
 
-    [MessageContract(WrapperName="getCountrysResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getCountrysResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public areaResult @return;
     }
 
-    [MessageContract(WrapperName="resetPwd", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class resetPwd {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -953,14 +953,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg3;
     }
 
-    [MessageContract(WrapperName="resetPwdResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class resetPwdResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="loginV3", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class loginV3 {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -985,28 +985,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg6;
     }
 
-    [MessageContract(WrapperName="loginV3Response", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class loginV3Response {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public loginResultV2 @return;
     }
 
-    [MessageContract(WrapperName="getZRSoftwareBC", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getZRSoftwareBC {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="getZRSoftwareBCResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getZRSoftwareBCResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getSoftwareBCResult @return;
     }
 
-    [MessageContract(WrapperName="sendIndividualOrder", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class sendIndividualOrder {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1025,14 +1025,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="sendIndividualOrderResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class sendIndividualOrderResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public individualOrderResult @return;
     }
 
-    [MessageContract(WrapperName="getClientBlackPackage", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getClientBlackPackage {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1045,14 +1045,14 @@ namespace com.calmenex.syririo.client.ws {
         public wsBlackPackageClient[] arg2;
     }
 
-    [MessageContract(WrapperName="getClientBlackPackageResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getClientBlackPackageResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getClientBlackPackageResult @return;
     }
 
-    [MessageContract(WrapperName="uploadClientQueryResult", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadClientQueryResult {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1068,14 +1068,14 @@ namespace com.calmenex.syririo.client.ws {
         public string[] arg3;
     }
 
-    [MessageContract(WrapperName="uploadClientQueryResultResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadClientQueryResultResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="uploadCounterRecord", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadCounterRecord {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1088,14 +1088,14 @@ namespace com.calmenex.syririo.client.ws {
         public wsCounterRecord[] arg2;
     }
 
-    [MessageContract(WrapperName="uploadCounterRecordResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadCounterRecordResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="uploadMachineRepairParam", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadMachineRepairParam {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1105,28 +1105,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg1;
     }
 
-    [MessageContract(WrapperName="uploadMachineRepairParamResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadMachineRepairParamResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="processActionV2", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class processActionV2 {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="processActionV2Response", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class processActionV2Response {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string @return;
     }
 
-    [MessageContract(WrapperName="uploadClientParameter", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadClientParameter {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1139,14 +1139,14 @@ namespace com.calmenex.syririo.client.ws {
         public string[] arg2;
     }
 
-    [MessageContract(WrapperName="uploadClientParameterResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadClientParameterResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="cmdFeedback", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class cmdFeedback {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1165,28 +1165,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="cmdFeedbackResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class cmdFeedbackResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="getProvinces", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getProvinces {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="getProvincesResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getProvincesResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public areaResult @return;
     }
 
-    [MessageContract(WrapperName="uploadMachineErrors", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadMachineErrors {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1217,28 +1217,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg8;
     }
 
-    [MessageContract(WrapperName="uploadMachineErrorsResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadMachineErrorsResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getIndividualOrderResult @return;
     }
 
-    [MessageContract(WrapperName="registerAccountV2", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class registerAccountV2 {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public wsUserV2 arg0;
     }
 
-    [MessageContract(WrapperName="registerAccountV2Response", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class registerAccountV2Response {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public registerAccountResult @return;
     }
 
-    [MessageContract(WrapperName="reportMachineRepair", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class reportMachineRepair {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1254,28 +1254,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg3;
     }
 
-    [MessageContract(WrapperName="reportMachineRepairResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class reportMachineRepairResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="getWRSoftwareBC", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getWRSoftwareBC {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="getWRSoftwareBCResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getWRSoftwareBCResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getSoftwareBCResultV2 @return;
     }
 
-    [MessageContract(WrapperName="getIndividualOrder", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getIndividualOrder {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1288,28 +1288,28 @@ namespace com.calmenex.syririo.client.ws {
         public string arg2;
     }
 
-    [MessageContract(WrapperName="getIndividualOrderResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getIndividualOrderResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getIndividualOrderVOResult @return;
     }
 
-    [MessageContract(WrapperName="getSoftwareBC", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getSoftwareBC {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public string arg0;
     }
 
-    [MessageContract(WrapperName="getSoftwareBCResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getSoftwareBCResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getSoftwareBCResult @return;
     }
 
-    [MessageContract(WrapperName="isAccountCheck", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class isAccountCheck {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1319,14 +1319,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg1;
     }
 
-    [MessageContract(WrapperName="isAccountCheckResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class isAccountCheckResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public accountUniqueResult @return;
     }
 
-    [MessageContract(WrapperName="heartbeat", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class heartbeat {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1342,14 +1342,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg3;
     }
 
-    [MessageContract(WrapperName="heartbeatResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class heartbeatResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public heartBeatResult @return;
     }
 
-    [MessageContract(WrapperName="uploadSelfBlackList", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadSelfBlackList {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1362,14 +1362,14 @@ namespace com.calmenex.syririo.client.ws {
         public wsBlackPackage[] arg2;
     }
 
-    [MessageContract(WrapperName="uploadSelfBlackListResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class uploadSelfBlackListResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="sendMessage", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class sendMessage {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1388,14 +1388,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="sendMessageResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class sendMessageResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getMessageResult @return;
     }
 
-    [MessageContract(WrapperName="getClientBlackPackageV2", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getClientBlackPackageV2 {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1408,14 +1408,14 @@ namespace com.calmenex.syririo.client.ws {
         public wsBlackPackageClient[] arg2;
     }
 
-    [MessageContract(WrapperName="getClientBlackPackageV2Response", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getClientBlackPackageV2Response {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public getClientBlackPackageResultV2 @return;
     }
 
-    [MessageContract(WrapperName="updateUseState", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class updateUseState {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1434,25 +1434,25 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="updateUseStateResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class updateUseStateResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public baseResult @return;
     }
 
-    [MessageContract(WrapperName="getIndividual", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getIndividual {
     }
 
-    [MessageContract(WrapperName="getIndividualResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class getIndividualResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public areaResult @return;
     }
 
-    [MessageContract(WrapperName="loginV2", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class loginV2 {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1471,14 +1471,14 @@ namespace com.calmenex.syririo.client.ws {
         public string arg4;
     }
 
-    [MessageContract(WrapperName="loginV2Response", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class loginV2Response {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
         public loginResultV2 @return;
     }
 
-    [MessageContract(WrapperName="queryIndividualOrderCN", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class queryIndividualOrderCN {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]
@@ -1488,7 +1488,7 @@ namespace com.calmenex.syririo.client.ws {
         public string arg1;
     }
 
-    [MessageContract(WrapperName="queryIndividualOrderCNResponse", WrapperNamespace="http://ws.server.syririo.calmenex.com/", IsWrapped=true)]
+    [MessageContract(WrapperNamespace="http://ws.server.syririo.calmenex.com/")]
     public class queryIndividualOrderCNResponse {
         [MessageBodyMember(Namespace="http://ws.server.syririo.calmenex.com/", Order=0)]
         [XmlElement(Form=XmlSchemaForm.Unqualified)]

@@ -1,3 +1,5 @@
+using com.calmenex.syririo.client.ws;
+
 namespace com.calmenex.syririo.client.Common.DataBean
 {
     /// <summary>
@@ -7,17 +9,6 @@ namespace com.calmenex.syririo.client.Common.DataBean
     {
         public string errorCode { get; set; }
         public string errorMsg { get; set; }
-        public heartBeatCmd[] cmdList { get; set; }
-    }
-
-    /// <summary>
-    /// A command of the heartbeat answer.
-    /// </summary>
-    public class heartBeatCmd
-    {
-        public long cmdId { get; set; }
-        public string cmdCode { get; set; }
-        public string cmdBody { get; set; }
-        public string machineCode { get; set; }
+        public command[] cmdList { get; set; }
     }
 }

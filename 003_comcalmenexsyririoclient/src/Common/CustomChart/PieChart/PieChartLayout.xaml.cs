@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -16,8 +15,6 @@ namespace com.calmenex.syririo.client.Common.CustomChart.PieChart
     /// </summary>
     public partial class PieChartLayout : UserControl
     {
-        private INotifyCollectionChanged observed;
-
         public PieChartLayout()
         {
             InitializeComponent();
@@ -25,20 +22,6 @@ namespace com.calmenex.syririo.client.Common.CustomChart.PieChart
         }
 
         private void PieChartLayout_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
-        {
-            if (observed != null)
-            {
-                observed.CollectionChanged -= Items_CollectionChanged;
-            }
-            observed = e.NewValue as INotifyCollectionChanged;
-            if (observed != null)
-            {
-                observed.CollectionChanged += Items_CollectionChanged;
-            }
-            ConstructPiePieces();
-        }
-
-        private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             ConstructPiePieces();
         }
@@ -55,7 +38,7 @@ namespace com.calmenex.syririo.client.Common.CustomChart.PieChart
         {
             plotCanvas.Children.Clear();
             IEnumerable items = DataContext as IEnumerable;
-            if (items == null || String.IsNullOrEmpty(legend.PlottedProperty))
+            if (items == null)
             {
                 return;
             }
@@ -82,7 +65,6 @@ namespace com.calmenex.syririo.client.Common.CustomChart.PieChart
             for (int i = 0; i < dataItems.Count; i++)
             {
                 double sweep = values[i] / total * 360;
-                Brush brush = legend.ColorSelector != null ? legend.ColorSelector.SelectBrush(dataItems[i], i) : Brushes.Black;
                 Shape piece;
                 if (sweep >= 360)
                 {
@@ -104,7 +86,7 @@ namespace com.calmenex.syririo.client.Common.CustomChart.PieChart
                 {
                     continue;
                 }
-                piece.Fill = brush;
+                piece.Fill = legend.ColorSelector.SelectBrush(dataItems[i], i);
                 piece.Stroke = Brushes.White;
                 piece.StrokeThickness = 1;
                 plotCanvas.Children.Add(piece);
