@@ -290,6 +290,8 @@ namespace com.calmenex.syririo.client
             shortcut.TargetPath = instDir + @"Uninstall.exe";
             shortcut.Save();
 
+            // 建库（与客户端首次启动相同），导入和语言设置之前
+            SQLiteDBManager.CreateDatabase(instDir);
             // 数据库的升级
             Thread thread = new Thread(() =>
             {

@@ -50,15 +50,16 @@ namespace EvroRelExample
                 new SimulatedNote { Value = 100, CurrencyType = 1, Number = "AB12345678" },
                 new SimulatedNote { Value = 50, CurrencyType = 1, Number = "CD87654321" },
                 new SimulatedNote { Value = 100, CurrencyType = 1, Number = "EF11223344" });
+            // As the client does: the notes are taken while waiting for the batch's end.
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!GlobalStatus.ReadStop && DateTime.Now < end)
             {
-                Thread.Sleep(50);
-            }
-            Dmoney money;
-            while ((money = ObjectQuene.OpertQuene()) != null)
-            {
-                Console.WriteLine("note {0}: value {1}, number {2}, batch total {3}", money.CurrencySerialNumber, money.CurrencyValue, money.CurrencyNO, money.CurrencyTotal);
+                Thread.Sleep(30);
+                Dmoney money = ObjectQuene.OpertQuene();
+                if (money != null)
+                {
+                    Console.WriteLine("note {0}: value {1}, number {2}, batch total {3}", money.CurrencySerialNumber, money.CurrencyValue, money.CurrencyNO, money.CurrencyTotal);
+                }
             }
             Console.WriteLine("batch end: {0}", GlobalStatus.ReadStop);
             GlobalStatus.ReadStop = false;

@@ -36,26 +36,26 @@ namespace EvroRel.Tests
         }
 
         /// <summary>
-        /// Puts notes in the hopper and returns what the heartbeat queued for them, once the batch
-        /// ended.
+        /// Puts notes in the hopper and takes them as the client's real-time view does: one note a
+        /// pass, then a look at ReadStop. Returns the notes taken before the batch's end was seen.
         /// </summary>
         public List<Dmoney> Count(params SimulatedNote[] notes)
         {
             GlobalStatus.ReadStop = false;
             Device.PutNotes(notes);
+            List<Dmoney> money = new List<Dmoney>();
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!GlobalStatus.ReadStop && DateTime.Now < end)
             {
-                Thread.Sleep(20);
+                Thread.Sleep(30);
+                Dmoney m = ObjectQuene.OpertQuene();
+                if (m != null)
+                {
+                    money.Add(m);
+                }
             }
             Assert.True(GlobalStatus.ReadStop);
             GlobalStatus.ReadStop = false;
-            List<Dmoney> money = new List<Dmoney>();
-            Dmoney m;
-            while ((m = ObjectQuene.OpertQuene()) != null)
-            {
-                money.Add(m);
-            }
             return money;
         }
 

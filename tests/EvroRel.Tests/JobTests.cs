@@ -376,6 +376,7 @@ namespace EvroRel.Tests
             }).ToArray();
             List<Dmoney> money = f.Count(notes);
 
+            // Every note of the batch is taken before the batch's end is seen.
             Assert.Equal(new ushort[] { 1, 2, 3, 4, 5, 6 }, money.Select(m => m.CurrencySerialNumber).ToArray());
             Assert.Equal(new[] { "AA00000000", "AA00000005" }, new[] { money[0].CurrencyNO, money[5].CurrencyNO });
             Assert.Equal(2u, money[4].CurrencyWaringCode);

@@ -16,6 +16,7 @@ namespace EvroRel.UsbTransfer
         private const int timeOut = 300;
         private const int noteOffset = 42;
         private const int noteLength = 28;
+        private bool batchEnded;
 
         public heartBeatTransfer(wrBillCounter bc)
             : base(bc)
@@ -75,9 +76,11 @@ namespace EvroRel.UsbTransfer
             {
                 ObjectQuene.SetQuene(getMoney(data, noteOffset + i * noteLength));
             }
-            // The batch's last notes are queued before the end is signalled.
-            if (data[7] == 1)
+            // The end of a batch reaches the host once the batch's notes have been taken from ObjectQuene.
+            batchEnded |= data[7] == 1;
+            if (batchEnded && ObjectQuene.Qcount == 0)
             {
+                batchEnded = false;
                 GlobalStatus.ReadStop = true;
             }
             return true;

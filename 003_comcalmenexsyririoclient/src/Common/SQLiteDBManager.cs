@@ -16,15 +16,13 @@ namespace com.calmenex.syririo.client.Common
         private static string strPassword = "<DB_PASSWORD>";
         //数据库文件
         private static readonly string dbFile = Consts.currentDir + @"db\syririo.db";
-        //建库脚本
-        private static readonly string scriptFile = Consts.currentDir + @"db\syririo.sql";
         private static readonly object createLock = new object();
 
         #region 连接
 
         private static SQLiteConnection OpenConnection()
         {
-            CreateDatabase();
+            CreateDatabase(Consts.currentDir);
             SQLiteConnection connection = new SQLiteConnection("Data Source=" + dbFile + ";FailIfMissing=True");
             try
             {
@@ -40,20 +38,23 @@ namespace com.calmenex.syririo.client.Common
         }
 
         /// <summary>
-        /// 数据库文件不存在时按建库脚本建库（首次启动）
+        /// 数据库文件不存在时按建库脚本建库（安装时、首次启动）
         /// </summary>
-        private static void CreateDatabase()
+        /// <param name="dir">程序目录（以路径分隔符结尾），库和脚本在其下 db\</param>
+        internal static void CreateDatabase(string dir)
         {
+            string dbPath = dir + @"db\syririo.db";
+            string scriptPath = dir + @"db\syririo.sql";
             lock (createLock)
             {
-                if (File.Exists(dbFile) || !File.Exists(scriptFile))
+                if (File.Exists(dbPath) || !File.Exists(scriptPath))
                 {
                     return;
                 }
-                string script = File.ReadAllText(scriptFile, Encoding.UTF8);
+                string script = File.ReadAllText(scriptPath, Encoding.UTF8);
                 try
                 {
-                    using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + dbFile))
+                    using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + dbPath))
                     {
                         connection.SetPassword(ConvertUtils.MD5ToString(ConvertUtils.Base64Encode(strPassword)));
                         connection.Open();
@@ -69,7 +70,7 @@ namespace com.calmenex.syririo.client.Common
                 }
                 catch
                 {
-                    File.Delete(dbFile);
+                    File.Delete(dbPath);
                     throw;
                 }
             }

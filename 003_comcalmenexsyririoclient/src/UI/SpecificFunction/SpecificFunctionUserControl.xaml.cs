@@ -1605,10 +1605,10 @@ namespace com.calmenex.syririo.client.UI.SpecificFunction
             WebServiceUtils ws = new WebServiceUtils();
             ResultType resultType;
             // strResult值未使用
-            string strResult = (string)ws.sendData(
+            string strResult = ws.sendData(
                 FeedBackCommandType.individualStatusChange,
                 strIndividualStatus,
-                out resultType);
+                out resultType) as string;
         }
     }
 }
