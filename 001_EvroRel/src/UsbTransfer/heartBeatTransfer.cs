@@ -76,7 +76,8 @@ namespace EvroRel.UsbTransfer
             {
                 ObjectQuene.SetQuene(getMoney(data, noteOffset + i * noteLength));
             }
-            // The end of a batch reaches the host once the batch's notes have been taken from ObjectQuene.
+            // The end of a batch reaches the host once the batch's notes have been taken from
+            // ObjectQuene.
             batchEnded |= data[7] == 1;
             if (batchEnded && ObjectQuene.Qcount == 0)
             {
