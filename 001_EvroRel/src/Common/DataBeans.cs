@@ -43,7 +43,10 @@ namespace EvroRel.Common
             //往队列中加数据
             public void setFrame(Frame f)
             {
-                FrameQueue.Enqueue(f);
+                lock (mylock)
+                {
+                    FrameQueue.Enqueue(f);
+                }
             }
 
             //读队列中数据
@@ -51,9 +54,12 @@ namespace EvroRel.Common
             {
 
                 Frame f = null;
-                if (FrameQueue.Count > 0)
+                lock (mylock)
                 {
-                    f = FrameQueue.Dequeue();
+                    if (FrameQueue.Count > 0)
+                    {
+                        f = FrameQueue.Dequeue();
+                    }
                 }
                 return f;
             }
