@@ -260,7 +260,7 @@ namespace EvroRel.Common
                     bool flag = false;
                     // Vendor and product ids select the A-type path; the second pair selects the
                     // B-type path. Any other device leaves flag false and raises a disconnect
-                    // notice.
+                    // notice, unless a ZRB counter is connected.
                     if (e.Device.IdProduct == 22353 && e.Device.IdVendor == 1155)
                     {
                         flag = openDevice(e.Device.IdProduct, e.Device.IdVendor);
@@ -270,7 +270,7 @@ namespace EvroRel.Common
                         flag = openBtypeDevice();
                     }
                     //打开设备失败，发送设备断开通知
-                    if (!flag)
+                    if (!flag && !(GlobalStatus.CounterType == "ZRB" && GlobalStatus.Devicestatus))
                     {
                         GlobalStatus.CounterType = "";
                         GlobalStatus.Devicestatus = false;
