@@ -363,6 +363,9 @@ namespace EvroRel.ZRBtypeCounter
                         yield return i;
                     }
 
+                    if (!lastResult)
+                        yield break;
+
                     if (!AfterUpdate(sp, fileInfoInfoLen, fileInfo))
                     {
                         lastResult = false;
