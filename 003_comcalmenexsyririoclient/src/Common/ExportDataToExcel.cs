@@ -188,8 +188,8 @@ namespace com.calmenex.syririo.client.Common
             switch (strFormat)
             {
                 case "XLS":
-                    // Always typed as a String cell, with the item inserted as is.
-                    return String.Format(@"<Cell><Data ss:Type=""String"">{0}</Data></Cell>", item);
+                    // Always typed as a String cell, with the item escaped as XML text.
+                    return String.Format(@"<Cell><Data ss:Type=""String"">{0}</Data></Cell>", System.Security.SecurityElement.Escape(item));
                 case "CSV":
                     // Quotes are doubled and line breaks dropped so each record stays on one line.
                     // For example, a"b, a line break, then c becomes "a""bc".
