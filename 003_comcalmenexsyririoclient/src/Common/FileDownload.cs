@@ -29,8 +29,16 @@ namespace com.calmenex.syririo.client.Common
 				long fileLen = resp.ContentLength;
 				using (System.IO.Stream stream = resp.GetResponseStream())
 				{
-					// A ContentLength of -1 (unknown length) makes this allocation throw. A length
-					// of 0 skips the loop and writes an empty file.
+					if (fileLen < 0)
+					{
+						using (MemoryStream ms = new MemoryStream())
+						{
+							stream.CopyTo(ms);
+							File.WriteAllBytes(strSavePath, ms.ToArray());
+						}
+						return "OK";
+					}
+					// A length of 0 skips the loop and writes an empty file.
 					byte[] fileBuff = new byte[fileLen];
 					int contentLen = fileBuff.Length;
 					int startIndex = 0;
@@ -87,31 +95,32 @@ namespace com.calmenex.syririo.client.Common
 						prog.Value = 0;
 					}));
 				}
-				Stream st = myrp.GetResponseStream();
-				Stream so = new FileStream(filename, FileMode.Create);
-
-				long totalDownloadedByte = 0;
-				byte[] by = new byte[1024];
-				int osize = st.Read(by, 0, (int)by.Length);
-				while (osize > 0)
+				using (Stream st = myrp.GetResponseStream())
+				using (Stream so = new FileStream(filename, FileMode.Create))
 				{
-					totalDownloadedByte = osize + totalDownloadedByte;
-					// Pumps the Windows Forms message queue between 1024-byte chunks.
-					System.Windows.Forms.Application.DoEvents();
-					so.Write(by, 0, osize);
-					if (prog != null)
+					long totalDownloadedByte = 0;
+					byte[] by = new byte[1024];
+					int osize = st.Read(by, 0, (int)by.Length);
+					while (osize > 0)
 					{
-						// Invoke blocks this loop until the bar has been updated.
-						prog.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate
+						totalDownloadedByte = osize + totalDownloadedByte;
+						// Pumps the Windows Forms message queue between 1024-byte chunks.
+						System.Windows.Forms.Application.DoEvents();
+						so.Write(by, 0, osize);
+						if (prog != null)
 						{
-							prog.Value = (int)totalDownloadedByte;
-						}));
+							// Invoke blocks this loop until the bar has been updated.
+							prog.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate
+							{
+								prog.Value = (int)totalDownloadedByte;
+							}));
+						}
+						osize = st.Read(by, 0, (int)by.Length);
 					}
-					osize = st.Read(by, 0, (int)by.Length);
-				}
 
-				so.Close();
-				st.Close();
+					so.Close();
+					st.Close();
+				}
 
 				bl = Enums.DownloadEnum.Success;
 			}
