@@ -1259,7 +1259,7 @@ namespace com.calmenex.syririo.client.Common
 
                     if (bStIsEqual == false)
                     {
-                        foreach (MoneyInfoDB moneyInfo in targetMoney)
+                        foreach (MoneyInfoDB moneyInfo in imageMoney)
                         {
                             //取得各币种的当日总额
                             GlobalValuesManager.setTodayTotal(moneyInfo.CurrencyType.ToString(), moneyInfo.CurrencyValue.ToString());
