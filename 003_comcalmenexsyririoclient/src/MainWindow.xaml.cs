@@ -238,7 +238,7 @@ namespace com.calmenex.syririo.client
                 for (int i = 0; i < calmenexTabControl.Items.Count; i++)
                 {
                     TabItem item = calmenexTabControl.Items[i] as TabItem;
-                    if (Int32.Parse(item.Name.Substring(4)) == (int)Enums.MenuID.RealTimeView)
+                    if (item.Name != "hidetab" && Int32.Parse(item.Name.Substring(4)) == (int)Enums.MenuID.RealTimeView)
                     {
                         grid = item.Content as Grid;
                         break;
