@@ -316,12 +316,15 @@ namespace com.calmenex.syririo.client.Net
                     //Http请求我们所需要的页面,ResponseText是我们所需要的页面
                     String ResponseText;
                     WebRequest wrt = WebRequest.Create(url);
-                    WebResponse wrp = wrt.GetResponse();
-
-                    Stream sr = wrp.GetResponseStream();
-                    Encoding ec = Encoding.UTF8;
-                    StreamReader srd = new StreamReader(sr, ec);
-                    ResponseText = srd.ReadToEnd();
+                    using (WebResponse wrp = wrt.GetResponse())
+                    using (Stream sr = wrp.GetResponseStream())
+                    {
+                        Encoding ec = Encoding.UTF8;
+                        using (StreamReader srd = new StreamReader(sr, ec))
+                        {
+                            ResponseText = srd.ReadToEnd();
+                        }
+                    }
 
                     // Drops a fixed 9-character leading wrapper and removes every ")" so that only
                     // the JSON body remains.
