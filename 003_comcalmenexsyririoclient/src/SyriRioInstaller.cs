@@ -531,13 +531,13 @@ namespace com.calmenex.syririo.client
                             {
                                 //导入数据库版本号
                                 string latestversion = ds1.Tables[0].Rows[0]["currentversionno"].ToString();
+                                bool hasException = false;
 
                                 string[] files = Directory.GetFiles(targetdir);
                                 for (int i = 0; i < files.Length; i++)
                                 {
                                     if (files[i].ToLower().EndsWith(@"sqlscript.txt"))
                                     {
-                                        bool hasException = false;
                                         // Brings the copy up from its own version by running every
                                         // listed script that is newer.
                                         SQLScriptExcute(latestversion, files[i], out hasException);
@@ -547,9 +547,16 @@ namespace com.calmenex.syririo.client
 
                                 // Stamps the copy with the installed software's version in both
                                 // columns before it replaces the installed database.
-                                ExecuteSql("Data Source=" + sqlconnect, strPassword, tempSql, currentversion);
+                                if (!hasException)
+                                {
+                                    ExecuteSql("Data Source=" + sqlconnect, strPassword, tempSql, currentversion);
 
-                                File.Copy(sqlconnect, targetdir + @"db\syririo.db", true);
+                                    File.Copy(sqlconnect, targetdir + @"db\syririo.db", true);
+                                }
+                                else
+                                {
+                                    System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[0]);
+                                }
                             }
                             else
                             {
