@@ -499,18 +499,28 @@ namespace com.calmenex.syririo.client
                                 && nds.Tables[0].Rows.Count > 0)
                             {
                                 string newversion = nds.Tables[0].Rows[0]["currentversionno"].ToString();
+                                bool upgradeFailed = false;
                                 foreach (string f in System.IO.Directory.GetFiles(dir))
                                 {
                                     if (f.ToLower().EndsWith("sqlscript.txt"))
                                     {
                                         bool hasexception = false;
                                         this.SQLScriptExcute(newversion, f, out hasexception);
+                                        upgradeFailed = hasexception;
                                         break;
                                     }
                                 }
-                                ExecuteSql("Data Source=" + sqlconnect, strPassword, strup,
-                                    new System.Data.SQLite.SQLiteParameter("@version", oldversion));
-                                System.IO.File.Copy(sqlconnect, dir + "db\\syririo.db", true);
+                                if (upgradeFailed)
+                                {
+                                    System.Windows.MessageBox.Show(
+                                        com.calmenex.syririo.client.Common.SetupResource.DATA_IMPORT_ERROR[1]);
+                                }
+                                else
+                                {
+                                    ExecuteSql("Data Source=" + sqlconnect, strPassword, strup,
+                                        new System.Data.SQLite.SQLiteParameter("@version", oldversion));
+                                    System.IO.File.Copy(sqlconnect, dir + "db\\syririo.db", true);
+                                }
                             }
                             else
                             {
