@@ -517,20 +517,27 @@ namespace com.calmenex.syririo.client
                             {
                                 // 系统数据库的版本
                                 string originversion = originDS.Tables[0].Rows[0]["currentversionno"].ToString();
+                                bool hasexception = false;
                                 foreach (string file in Directory.GetFiles(instDir))
                                 {
                                     // Only the first file ending in sqlscript.txt is used.
                                     if (file.ToLower().EndsWith("sqlscript.txt"))
                                     {
-                                        bool hasexception = false;
                                         SQLScriptExcute(originversion, file, out hasexception);
                                         break;
                                     }
                                 }
-                                // 更改当前版本信息
-                                string newversionSQL = string.Format(updateVersionSql, currentversion.Replace("'", "''"));
-                                ExecuteSql("Data Source=" + sqlconnect, strPassword, newversionSQL);
-                                File.Copy(sqlconnect, instDir + "db\\syririo.db", true);
+                                if (!hasexception)
+                                {
+                                    // 更改当前版本信息
+                                    string newversionSQL = string.Format(updateVersionSql, currentversion.Replace("'", "''"));
+                                    ExecuteSql("Data Source=" + sqlconnect, strPassword, newversionSQL);
+                                    File.Copy(sqlconnect, instDir + "db\\syririo.db", true);
+                                }
+                                else
+                                {
+                                    System.Windows.MessageBox.Show(SetupResource.DATA_IMPORT_ERROR[0]);
+                                }
                             }
                             else
                             {
