@@ -98,6 +98,9 @@ namespace com.calmenex.syririo.client.UI.DataSearch
         {
             initialOperatorID();           //初始化操作员ID
             initialCurrencyType();         //初始化币种类型
+            // The saved denomination applies only to this restore; later currency type changes
+            // start from "all".
+            this.curValue = 0;
 
             try
             {
@@ -467,6 +470,11 @@ namespace com.calmenex.syririo.client.UI.DataSearch
                 catch (Exception ex)
                 {
                     log.Error("数据查询异常", ex);
+                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        BusyIndicator.IsBusy = false;
+                        MessageBox.Show(ex.Message, ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                    }));
                 }
             })
             { IsBackground = true }.Start();
@@ -852,6 +860,11 @@ namespace com.calmenex.syririo.client.UI.DataSearch
                     catch (Exception ex)
                     {
                         log.Error("查询的翻页下一页异常", ex);
+                        this.Dispatcher.BeginInvoke((Action)(() =>
+                        {
+                            BusyIndicator.IsBusy = false;
+                            MessageBox.Show(ex.Message, ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                        }));
                     }
                 }) { IsBackground = true }.Start();  //注意创建线程的方式
             }
@@ -911,6 +924,11 @@ namespace com.calmenex.syririo.client.UI.DataSearch
                     catch (Exception ex)
                     {
                         log.Error("查询的翻页上一页异常", ex);
+                        this.Dispatcher.BeginInvoke((Action)(() =>
+                        {
+                            BusyIndicator.IsBusy = false;
+                            MessageBox.Show(ex.Message, ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                        }));
                     }
                 }) { IsBackground = true }.Start();  //注意创建线程的方式                
             }
@@ -975,6 +993,11 @@ namespace com.calmenex.syririo.client.UI.DataSearch
                 catch (Exception ex)
                 {
                     log.Error("查询的页码跳转异常", ex);
+                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        BusyIndicator.IsBusy = false;
+                        MessageBox.Show(ex.Message, ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                    }));
                 }
             }) { IsBackground = true }.Start();  //注意创建线程的方式
         }
