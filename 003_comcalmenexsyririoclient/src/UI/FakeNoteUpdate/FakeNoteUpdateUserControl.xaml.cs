@@ -157,6 +157,15 @@ namespace com.calmenex.syririo.client.UI.FakeNoteUpdate
                         }));
                     }
                 }
+                catch (Exception ex) when (!(ex is ThreadAbortException))
+                {
+                    log.Error("假币信息更新失败", ex);
+                    this.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(() =>
+                    {
+                        busyIndicator.IsBusy = false;
+                        MessageBox.Show(ConvertUtils.GetResource("FAKENOTEUPDATE_MSGBOXUPDATEERROR"), ConvertUtils.GetResource("TITLE_INFORMATION"), MessageBoxButton.OK, MessageBoxImage.Stop);
+                    }));
+                }
                 finally
                 {
                     // The finally runs on every path, including exceptions, so the button, busy
