@@ -165,14 +165,16 @@ namespace com.calmenex.syririo.client.UI.Login
 
             if (GlobalsVars.AdminOperatorid.Equals(strOperatorID.ToLower()))
             {
-                string password = ConvertUtils.MD5ToString(txtPassword.Password);
+                string rawPassword = string.Empty;
                 bool isAdminPwdRemember = false;
                 this.Dispatcher.Invoke((Action)(() =>
                 {
+                    rawPassword = txtPassword.Password;
                     isAdminPwdRemember = cbRememberPassword.IsChecked.Value;
                 }));
+                string password = ConvertUtils.MD5ToString(rawPassword);
 
-                if (GlobalsVars.isAutoRun || (isAdminPwdRemember && isInitAdminPwdRemember && txtPassword.Password == MASK_PWD))
+                if (GlobalsVars.isAutoRun || (isAdminPwdRemember && isInitAdminPwdRemember && rawPassword == MASK_PWD))
                 {
                     password = GlobalsVars.AdminPassword;
                 }
@@ -535,8 +537,14 @@ namespace com.calmenex.syririo.client.UI.Login
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                log.Error("点钞机线程登录失败", ex);
+                this.Dispatcher.BeginInvoke((Action)(() =>
+                {
+                    btnLogin.IsEnabled = true;
+                    BusyIndicator.IsBusy = false;
+                }));
             }
             log.Info("点钞机线程登录开始登录处理结束。");
         }
