@@ -494,9 +494,23 @@ namespace com.calmenex.syririo.client.UI.Login
                              }
                          ));
                 }
-                catch
+                catch (ThreadAbortException)
                 {
                     // 当用户将线程干掉时候，线程后续部分均忽略。
+                }
+                catch (Exception ex)
+                {
+                    log.Error("地名列表取得失败！", ex);
+                    this.Dispatcher.BeginInvoke(new Action(
+                             delegate
+                             {
+                                 btnSignUp.IsEnabled = true;
+                                 MessageBox.Show(ConvertUtils.GetResource("ERR_MSG_GETADDRESS_FAILURE"),
+                                                 ConvertUtils.GetResource("TITLE_WARING"),
+                                                 MessageBoxButton.OK,
+                                                 MessageBoxImage.Warning);
+                             }
+                         ));
                 }
             }));
             initThread.IsBackground = true;
