@@ -214,6 +214,15 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                     }));
                 }
             }
+            catch (ThreadAbortException)
+            {
+                // Cancelled by the user: no error box. When the window is closing the list is
+                // cleared by closeWindow.
+                if (this.isOpen)
+                {
+                    GlobalsVars.RemoveUploadFakeInfo(GlobalsVars.UploadFakeInfo.Count() - 1);
+                }
+            }
             catch (Exception ex)
             {
                 //删除当前的本交易获取的上传图像，继续使用上次交易的图像
