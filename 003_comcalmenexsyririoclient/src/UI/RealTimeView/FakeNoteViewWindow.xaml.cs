@@ -252,6 +252,7 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                 List<UploadFakeInfo> uploadFakeInfoList = GlobalsVars.UploadFakeInfo;
                 if (uploadFakeInfoList != null && uploadFakeInfoList.Count > 0)
                 {
+                    uploadFakeInfoList = uploadFakeInfoList.GetRange(uploadFakeInfoList.Count - 1, 1);
                     #region 压缩文件并上传
                     //要压缩的文件
                     string[] files = new string[5];
