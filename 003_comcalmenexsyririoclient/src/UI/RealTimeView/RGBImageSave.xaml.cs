@@ -354,6 +354,10 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
 
             // GetPixel and SetPixel run once per pixel, so the work goes to a background thread
             // behind the busy indicator. UI updates from that thread go through the Dispatcher.
+            // Copies taken on the UI thread, so a read that starts during the save cannot change
+            // them.
+            Bitmap srcA = newBmpA == null ? null : new Bitmap(newBmpA);
+            Bitmap srcB = newBmpB == null ? null : new Bitmap(newBmpB);
             this.BusyIndicator.IsBusy = true;
             this.BusyText.Content = ConvertUtils.GetResource("READIMAGE_WAITINGSAVE");
             new System.Threading.Thread(() =>
@@ -367,16 +371,16 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                     // so H rows give 3(H-1) rows: a 100-row image gives 297. A one-row image gives
                     // height 0, the Bitmap constructor throws, and the catch below reports the
                     // failure.
-                    int width = newBmpA.Width;
-                    int height = newBmpA.Height - 1;
+                    int width = srcA.Width;
+                    int height = srcA.Height - 1;
                     Bitmap newbmp = new Bitmap(width, height * 3, PixelFormat.Format24bppRgb);
                     for (int y = 0; y < height; y++)
                     {
                         for (int x = 0; x < width; x++)
                         {
                             //得到原图像第y行的像素点信息  
-                            Color tempColor = newBmpA.GetPixel(x, y);
-                            Color tempColorNext = newBmpA.GetPixel(x, y + 1);
+                            Color tempColor = srcA.GetPixel(x, y);
+                            Color tempColorNext = srcA.GetPixel(x, y + 1);
                             newbmp.SetPixel(x, 3 * y, tempColor);
                             //进行  亮度  的处理  
                             Color newColor = Color.FromArgb((tempColorNext.R - tempColor.R) / 3 + tempColor.R, (tempColorNext.G - tempColor.G) / 3 + tempColor.G, (tempColorNext.B - tempColor.B) / 3 + tempColor.B);
@@ -387,8 +391,8 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                     }
                     newbmp.Save(saveNameA, ImageFormat.Bmp);
 
-                    width = newBmpB.Width;
-                    height = newBmpB.Height - 1;
+                    width = srcB.Width;
+                    height = srcB.Height - 1;
                     newbmp = new Bitmap(width, height * 3, PixelFormat.Format24bppRgb);
                     // This uses the same mapping as side A, except that x walks rows and y walks
                     // columns.
@@ -397,8 +401,8 @@ namespace com.calmenex.syririo.client.UI.RealTimeView
                         for (int y = 0; y < width; y++)
                         {
                             //得到原图像第y行的像素点信息  
-                            Color tempColor = newBmpB.GetPixel(y, x);
-                            Color tempColorNext = newBmpB.GetPixel(y, x + 1);
+                            Color tempColor = srcB.GetPixel(y, x);
+                            Color tempColorNext = srcB.GetPixel(y, x + 1);
                             newbmp.SetPixel(y, 3 * x, tempColor);
                             //进行  亮度  的处理  
                             Color newColor = Color.FromArgb((tempColorNext.R - tempColor.R) / 3 + tempColor.R, (tempColorNext.G - tempColor.G) / 3 + tempColor.G, (tempColorNext.B - tempColor.B) / 3 + tempColor.B);
