@@ -279,7 +279,7 @@ namespace com.calmenex.syririo.client.UI.StatisticalReports
                 where = where + " operatorid = '" + cboOperatorID.SelectedValue.ToString().Replace("'", "''") + "' AND ";
             }
             //币别
-            if (cboCurrencyType.SelectedValue.ToString() != ConvertUtils.GetResource("DATASEARCH_SELECTALL"))
+            if (cboCurrencyType.SelectedValue != null && cboCurrencyType.SelectedValue.ToString() != ConvertUtils.GetResource("DATASEARCH_SELECTALL"))
             {
                 where = where + " currencytype = '" + cboCurrencyType.SelectedValue.ToString().Replace("'", "''") + "' AND ";
             }
@@ -331,7 +331,7 @@ namespace com.calmenex.syririo.client.UI.StatisticalReports
 
             // These values are read here, on the UI thread, because the worker thread below cannot
             // touch the combo boxes or date pickers.
-            string strCurrencyTypeSelectedValue = cboCurrencyType.SelectedValue.ToString();
+            string strCurrencyTypeSelectedValue = Convert.ToString(cboCurrencyType.SelectedValue);
             string queryCondition = QueryCondition();
 
             // The queries run off the UI thread while the busy indicator is shown.
