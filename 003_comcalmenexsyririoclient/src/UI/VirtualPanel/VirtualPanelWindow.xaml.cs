@@ -1081,10 +1081,10 @@ namespace com.calmenex.syririo.client.UI.VirtualPanel
                 // count sent in command 11.
                 number = BitConverter.ToInt16(new byte[] { data[0], data[1] }, 0);
                 byte[] byteNo = new byte[12];
-                Array.Copy(data, 2, byteNo, 0, 12);
+                Array.Copy(data, 2, byteNo, 0, Math.Min(12, data.Length - 2));
 
-                // Twelve ASCII bytes are read from data[2..13], with NUL padding removed. Example:
-                // "AB12345678" followed by two NULs shows as "AB12345678".
+                // Up to twelve ASCII bytes are read from data[2..13], with NUL padding removed.
+                // Example: "AB12345678" followed by two NULs shows as "AB12345678".
                 strNoInfo = Encoding.ASCII.GetString(byteNo).Replace("\0", "");
                 lblCurrencyNo.Content = strNoInfo;
 
@@ -2004,6 +2004,9 @@ namespace com.calmenex.syririo.client.UI.VirtualPanel
                 aTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);
                 aTimer.Interval = 80;
                 aTimer.Start();
+                // The image keeps the mouse until release, so the release always reaches this
+                // window.
+                m_my_image.CaptureMouse();
             }
             else
             {
@@ -2018,6 +2021,7 @@ namespace com.calmenex.syririo.client.UI.VirtualPanel
             {
                 // Releasing the add image stops the repeat.
                 aTimer.Stop();
+                m_my_image.ReleaseMouseCapture();
             }
         }
 
