@@ -143,7 +143,8 @@ namespace com.calmenex.syririo.client.UI.WaveForms
                                           allnum = 0;
                                           foreach ( byte b in info.byteChannelData )
                                           {
-                                                data[ allnum ] = 100;
+                                                if ( allnum < data.Length )
+                                                      data[ allnum ] = 100;
                                                 allnum += b;
 
                                           }
