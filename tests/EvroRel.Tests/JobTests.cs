@@ -8,6 +8,9 @@ using EvroRel;
 using EvroRel.Common;
 using EvroRel.Common.DataBeans;
 using EvroRel.UsbTransfer;
+using LibUsbDotNet.DeviceNotify;
+using LibUsbDotNet.DeviceNotify.Info;
+using LibUsbDotNet.Main;
 using LibUsbDotNet.Simulation;
 using Xunit;
 
@@ -61,6 +64,16 @@ namespace EvroRel.Tests
             Assert.True(f.Disconnected.WaitOne(2000));
             Assert.Equal("", GlobalStatus.CounterType);
             Assert.Null(UsbServer.getBillCounter());
+
+            // A ZRB counter, found on its serial port, stays connected when another USB device
+            // arrives.
+            GlobalStatus.CounterType = "ZRB";
+            GlobalStatus.Devicestatus = true;
+            DeviceNotifier.Raise(EventType.DeviceArrival, new OtherDevice());
+            Assert.False(f.Disconnected.WaitOne(0));
+            Assert.True(GlobalStatus.Devicestatus);
+            GlobalStatus.CounterType = "";
+            GlobalStatus.Devicestatus = false;
             f.Device.Plug();
             Assert.True(f.Connected.WaitOne(10000));
             Assert.Equal("A", GlobalStatus.CounterType);
@@ -386,6 +399,15 @@ namespace EvroRel.Tests
 
             // The next batch reports how many the last one held.
             Assert.Equal(6, f.Count(new SimulatedNote { Value = 20, CurrencyType = 1, Number = "BB00000001" })[0].LastTotal);
+        }
+
+        private class OtherDevice : IUsbDeviceNotifyInfo
+        {
+            public int IdProduct { get { return 1; } }
+
+            public int IdVendor { get { return 1; } }
+
+            public UsbSymbolicName SymbolicName { get { return new UsbSymbolicName("other"); } }
         }
     }
 }
