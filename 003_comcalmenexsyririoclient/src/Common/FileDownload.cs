@@ -31,10 +31,9 @@ namespace com.calmenex.syririo.client.Common
 				{
 					if (fileLen < 0)
 					{
-						using (MemoryStream ms = new MemoryStream())
+						using (FileStream fs = File.Create(strSavePath))
 						{
-							stream.CopyTo(ms);
-							File.WriteAllBytes(strSavePath, ms.ToArray());
+							stream.CopyTo(fs);
 						}
 						return "OK";
 					}
