@@ -499,18 +499,16 @@ namespace com.calmenex.syririo.client
                                 && nds.Tables[0].Rows.Count > 0)
                             {
                                 string newversion = nds.Tables[0].Rows[0]["currentversionno"].ToString();
-                                bool upgradeFailed = false;
+                                bool hasexception = false;
                                 foreach (string f in System.IO.Directory.GetFiles(dir))
                                 {
                                     if (f.ToLower().EndsWith("sqlscript.txt"))
                                     {
-                                        bool hasexception = false;
                                         this.SQLScriptExcute(newversion, f, out hasexception);
-                                        upgradeFailed = hasexception;
                                         break;
                                     }
                                 }
-                                if (upgradeFailed)
+                                if (hasexception)
                                 {
                                     System.Windows.MessageBox.Show(
                                         com.calmenex.syririo.client.Common.SetupResource.DATA_IMPORT_ERROR[1]);
