@@ -808,6 +808,7 @@ namespace com.calmenex.syririo.client.Net
                 objTimer.Interval = ConvertUtils.StrToInt(GlobalsVars.getSysParameter(SysParametersType.UPLOAD_CURRENCY_TIME), 60000);
                 if (!GlobalsVars.ConnectStatus)
                 {
+                    objTimer.Enabled = true;
                     return;
                 }
 
@@ -914,7 +915,7 @@ namespace com.calmenex.syririo.client.Net
                 }
                 CertificateUtil.SetCertificatePolicy();
                 HttpWebRequest myReq = null;
-                myReq = WebRequest.Create(String.Format(strUrl, mc, cid, username, pwd, ts, tk, st.ToString())) as HttpWebRequest;
+                myReq = WebRequest.Create(String.Format(strUrl, mc, cid, WebUtility.UrlEncode(username), WebUtility.UrlEncode(pwd), ts, tk, st.ToString())) as HttpWebRequest;
 
                 HttpWebResponse cawr = myReq.GetResponse() as HttpWebResponse;
 
