@@ -106,6 +106,11 @@ namespace com.calmenex.syririo.client.UI.Maintenance
             wrBillCounter bc = UsbServer.getBillCounter();
             if (bc == null)
             {
+                this.Dispatcher.Invoke(new Action(delegate
+                {
+                    Stop.Visibility = Visibility.Visible;
+                    this.btnReturn.Visibility = Visibility.Visible;
+                }));
                 this.isChecking = false;
                 GlobalsVars.SetChangeTabIsEnable(true);
                 return;
