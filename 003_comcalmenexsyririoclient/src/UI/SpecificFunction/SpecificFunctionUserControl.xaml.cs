@@ -1422,6 +1422,8 @@ namespace com.calmenex.syririo.client.UI.SpecificFunction
                 log.Error("升级语音出错：", e);
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
+                    btn.Content = ConvertUtils.GetResource("SPECIFICFUNCTION_DOWNLOAD");
+                    btn.IsEnabled = true;
                     threadDic.Remove(btn.Name);
                     cb.IsBusy = false;
                     pb.Visibility = Visibility.Hidden;
